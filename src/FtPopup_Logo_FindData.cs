@@ -1,0 +1,14 @@
+using UnityEngine;
+using DG.Tweening;
+
+namespace Zensator.DreamTower
+{
+    /// <summary>
+    /// Holds only a reference back to the login window.
+    /// </summary>
+    public class FtPopup_Logo_FindData : JWindow_base
+    {
+        public FtWindow_Logo Logo;//로그인창
+
+    }
+}
