@@ -211,8 +211,8 @@ namespace Zensator.DreamTower
                 // 몬스터 파괴 파티클
                 EmitDestroyEffect(GetObjectCenterPosition());
 
-                // 삭제 요청
-                StageActor.RemoveActor(this);
+                // 추적 목록에서만 뺀다 (파괴는 죽는 모션이 끝난 뒤)
+                StageActor.RemoveActor(this, false);
 
             }
             else

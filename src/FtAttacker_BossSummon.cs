@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Jobs;
 using DG.Tweening;
 using System.Linq;
 

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 using DG.Tweening;
 using System;
-using UnityEngine.Playables;
 
 namespace Zensator.DreamTower
 {

@@ -57,7 +57,7 @@ namespace Zensator.DreamTower
                     foreach (var data in datas)
                     {
                         var stage_data = (FtDataInfo_StageAttacker)data.Value;
-                        if (stage_data.AttackerType == eAttackerType.NORMAL)
+                        if (stage_data.AttackerType == (int)eAttackerType.NORMAL)
                         {
                             delIndexer.Add(data.Key);
                         }

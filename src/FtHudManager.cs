@@ -76,7 +76,7 @@ namespace Zensator.DreamTower
             damageFont.Init(FtNoticeFont.eNoticeFontType.Gold, Setting.HudRoot, selectPoint, noticeValue.ToString(), lifeTime, fontSize);
         }
 
-        public void CreateNoticeKoreaFont(Vector3 selectPoint, string noticeValue)
+        public void CreateNoticeKoreaFont(Vector3 selectPoint, string noticeValue, object unused = null)
         {
             GameObject hpGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
             FtNoticeFont damageFont = hpGo.GetComponent<FtNoticeFont>();

@@ -73,7 +73,7 @@ namespace Zensator.DreamTower
             }
 
             // For OX only "O" or "X" switch the images; any other value leaves them as they were.
-            // Types other than OX and Pick1_4 change only the marks.
+            // Types other than OX and MultipleChoice change only the marks.
             if(type == eDataInfoQuestType.OX)
             {
                 if (exValue == "O")
@@ -87,7 +87,7 @@ namespace Zensator.DreamTower
                     XImage.SetActive(true);
                 }
             }
-            else if(type == eDataInfoQuestType.Pick1_4)
+            else if(type == eDataInfoQuestType.MultipleChoice)
             {
                 Answer.gameObject.SetActive(true);
                 Answer.text = exValue;

@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Linq;
-using UnityEngine.SceneManagement;
-using MyBox;
 using System;
 
 
@@ -395,7 +393,7 @@ namespace Zensator.DreamTower
 
         /// <summary>
         /// Fills the buttons for the current question and returns them in display order. A question
-        /// type that is neither OX nor Pickfor returns an empty list, and OpenQuestButton then
+        /// type that is neither OX nor MultipleChoice returns an empty list, and OpenQuestButton then
         /// exits without lifting QuestBlocker.
         /// </summary>
         public List<FtButton_QuizUI> SetQuestUI()
@@ -425,7 +423,7 @@ namespace Zensator.DreamTower
                     resultLst.Add(current_quiz);
                 }
             }
-            else if (Data.CurrentQeustData.QuestType == eDataInfoQuestType.Pickfor)
+            else if (Data.CurrentQeustData.QuestType == eDataInfoQuestType.MultipleChoice)
             {
                 for (int i = 0; i < Icon.Pick4_Answer.Length; i++)
                 {
@@ -474,7 +472,7 @@ namespace Zensator.DreamTower
                 click_quiz_button = Icon.OX_Answer[index];
                 target_button_lst = Icon.OX_Answer.ToList();
             }
-            else if (current_quest_type == eDataInfoQuestType.Pickfor)
+            else if (current_quest_type == eDataInfoQuestType.MultipleChoice)
             {
                 click_quiz_button = Icon.Pick4_Answer[index];
                 target_button_lst = Icon.Pick4_Answer.ToList();

@@ -99,7 +99,7 @@ namespace Zensator.DreamTower
                 Mapping.OXAnswer[1].InitAnswer(type, data.GetEx(1), data.Answer, data.SelectAnswer);  // X
 
             }
-            else if(type == eDataInfoQuestType.Pick1_4)
+            else if(type == eDataInfoQuestType.MultipleChoice)
             {
                 foreach (FtItem_QuestNoteAnswer target in Mapping.OXAnswer)
                     target.gameObject.SetActive(false);
