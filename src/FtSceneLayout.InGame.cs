@@ -11,22 +11,25 @@ namespace Zensator.DreamTower
             var w = Add<FtWindow_InGame>("Window_InGame", canvas, false);
             var t = w.transform;
 
+            // Top bar: the code slides the icons inside their corner groups.
             var tb = Add<FtPopup_InGame_TopBar>("TopBar", t);
             var ic = tb.Icon;
-            ic.Exit = R(Btn("Top_Exit", tb.transform, "로비로", tb.OnClick_BackLobby));
-            ic.Pause = R(Btn("Top_Pause", tb.transform, "일시정지", tb.OnClick_Pause));
-            ic.CutScene = R(Btn("Top_Help", tb.transform, "도움말", tb.OnClick_CutScene));
-            ic.Wave = Stat("Wave", tb.transform, "웨이브", out ic.Glow_Wave);
+            Transform left = At(Ui("Left", tb.transform), -840, 480), right = At(Ui("Right", tb.transform), 800, 480),
+                mid = At(Ui("Stats", tb.transform), 0, 480);
+            ic.Exit = R(At(Btn("Top_Exit", left, "로비로", tb.OnClick_BackLobby), 0, 0, 90, 60));
+            ic.Pause = R(At(Btn("Top_Pause", right, "일시정지", tb.OnClick_Pause), -126, 0, 90, 60));
+            ic.CutScene = R(At(Btn("Top_Help", right, "도움말", tb.OnClick_CutScene), -22, 0, 90, 60));
+            ic.Wave = Stat("Wave", mid, "웨이브", out ic.Glow_Wave);
             Dyn("Tx_Wave", ic.Wave, eDynamicText.InGameStageLevel);
-            ic.Score = Stat("Score", tb.transform, "점수", out ic.Glow_Score);
+            ic.Score = Stat("Score", mid, "점수", out ic.Glow_Score);
             Dyn("Tx_Score", ic.Score, eDynamicText.InGameScore);
-            ic.Monster = Stat("Monster", tb.transform, "처치", out ic.Glow_Monster);
+            ic.Monster = Stat("Monster", mid, "처치", out ic.Glow_Monster);
             Dyn("Tx_CurKill", ic.Monster, eDynamicText.InGameCurKillMonster);
             Txt("Slash", ic.Monster, "/");
             Dyn("Tx_MaxKill", ic.Monster, eDynamicText.InGameMaxKillMonster);
-            ic.Heart = Stat("Heart", tb.transform, "하트", out ic.Glow_Heart);
+            ic.Heart = Stat("Heart", mid, "하트", out ic.Glow_Heart);
             Dyn("Tx_Heart", ic.Heart, eDynamicText.InGameHeart);
-            ic.Gold = Stat("Gold", tb.transform, "골드", out ic.Glow_Gold);
+            ic.Gold = Stat("Gold", mid, "골드", out ic.Glow_Gold);
             Dyn("Tx_Gold", ic.Gold, eDynamicText.InGameGold);
 
             var sp = Add<FtPopup_InGame_StartProduction>("StartProduction", t);
@@ -41,31 +44,35 @@ namespace Zensator.DreamTower
             sp.Production.DstTimer = Ui("DstTimer", sp.transform);
             sp.Production.DstTimer.anchoredPosition = new Vector2(-860, 300);
 
-            var q = Add<FtPopup_InGame_Quiz>("Quiz", t);
+            // Quiz board along the bottom edge, clear of the map's construct points.
+            var q = At(Add<FtPopup_InGame_Quiz>("Quiz", t), 0, -430);
             var qi = q.Icon;
-            var qb = qi.Background = Ui("Background", q.transform);
-            qb.gameObject.AddComponent<Image>();
+            var qb = qi.Background = R(At(Img("Background", q.transform), 0, 0, 1500, 250));
             qi.BgCanvasgroup = qb.gameObject.AddComponent<CanvasGroup>();
-            qi.Quiz_Description = Txt("Quiz_Description", qb, "");
+            qi.Quiz_Description = At(Txt("Quiz_Description", qb, ""), 0, 80, 1400, 60);
             for (int i = 0; i < 4; i++)
-                qi.Pick4_Answer[i] = QuizBtn("Pick" + (i + 1), qb, q, i, false);
+                qi.Pick4_Answer[i] = At(QuizBtn("Pick" + (i + 1), qb, q, i, false), -660 + 330 * i, -30, 300, 80);
             for (int i = 0; i < 2; i++)
-                qi.OX_Answer[i] = QuizBtn("OX" + (i + 1), qb, q, i, true);
-            Btn("Quiz_Hint", qb, "힌트", q.OnClick_Hint);
-            qi.QuestBlocker = Img("QuestBlocker", qb).gameObject;
-            var ce = q.Combo.ComboEffect = Ui("ComboEffect", q.transform);
+                qi.OX_Answer[i] = At(QuizBtn("OX" + (i + 1), qb, q, i, true), -330 + 330 * i, -30, 300, 80);
+            At(Btn("Quiz_Hint", qb, "힌트", q.OnClick_Hint), 660, -30, 160, 80);
+            var qk = At(Img("QuestBlocker", qb), 0, 0, 1500, 200);
+            qk.raycastTarget = true;
+            qi.QuestBlocker = qk.gameObject;
+            var ce = q.Combo.ComboEffect = At(Ui("ComboEffect", t), 700, 0);
             for (int i = 0; i < 3; i++)
                 Txt("Text", Txt("Combo" + (i + 1), ce, "", 60 + 10 * i).transform, "", 60 + 10 * i);
             Txt("Label", ce, "콤보!");
 
-            var h = Add<FtPopup_InGame_Help>("Help", t, false);
+            var h = Cover(Add<FtPopup_InGame_Help>("Help", t, false), 1200, 900);
+            Rows(-300);
             h.HelpImage = Img("HelpImage", h.transform);
             h.TextCount = Txt("TextCount", h.transform, "");
             Btn("Help_Left", h.transform, "<", h.OnClick_LeftArrow);
             Btn("Help_Right", h.transform, ">", h.OnClick_RightArrow);
             Btn("Help_Close", h.transform, "닫기", h.OnClick_Close);
 
-            var pa = Add<FtPopup_InGame_Pause>("Pause", t, false);
+            var pa = Cover(Add<FtPopup_InGame_Pause>("Pause", t, false), 600, 700);
+            Rows(200);
             Txt("Title", pa.transform, "일시정지");
             Btn("Pause_Continue", pa.transform, "계속하기", pa.OnClick_Continue);
             Btn("Pause_Replay", pa.transform, "다시하기", pa.OnClick_Replay);
@@ -74,12 +81,14 @@ namespace Zensator.DreamTower
             pa.MuteOn = Resources.Load<Sprite>("04. Sprite/UI/MuteOn");
             pa.MuteOff = Resources.Load<Sprite>("04. Sprite/UI/MuteOff");
 
-            var hi = Add<FtPopup_InGame_Hint>("Hint", t, false);
+            var hi = Cover(Add<FtPopup_InGame_Hint>("Hint", t, false), 800, 500);
+            Rows(-150);
             Txt("Title", hi.transform, "힌트");
             hi.TextHint = Txt("TextHint", hi.transform, "");
             Btn("Hint_Close", hi.transform, "닫기", hi.OnClick_Close);
 
-            var bp = w.Popup.BlockPopup = tb.BlockPopup = Img("BlockPopup", t, false).gameObject;
+            var bp = w.Popup.BlockPopup = tb.BlockPopup = Cover(Ui("BlockPopup", t, false), 800, 400).gameObject;
+            Rows(-100);
             Txt("Text", bp.transform, "준비 중인 기능입니다.");
             Btn("Block_Close", bp.transform, "닫기", w.OnClick_BlockPopupClose);
             return w;
@@ -87,7 +96,7 @@ namespace Zensator.DreamTower
 
         static RectTransform Stat(string name, Transform parent, string label, out Image glow)
         {
-            var rt = Ui(name, parent);
+            var rt = At(Ui(name, parent), 0, 0, 240, 60);
             glow = Img("Glow_" + name, rt, false);
             Txt("Label", rt, label);
             return rt;
@@ -135,7 +144,7 @@ namespace Zensator.DreamTower
                 var set = Ui("Set" + n, root);
                 for (int i = 0; i < n; i++)
                 {
-                    var b = Btn("Tower" + (i + 1), set, null);
+                    var b = At(Btn("Tower" + (i + 1), set, null), (i - (n - 1) / 2f) * 130, 110, 120, 120);
                     var c = b.gameObject.AddComponent<FtConstructButton>();
                     c.Text_Cost = Txt("Cost", b.transform, "");
                     var im = States(b.transform);
@@ -149,15 +158,15 @@ namespace Zensator.DreamTower
         static FtWindow_UpgradeMenu UpgradeMenu(Transform canvas)
         {
             var w = Add<FtWindow_UpgradeMenu>("Window_UpgradeMenu", canvas, false);
-            w.UpgradeCostText = MenuBtn("Btn_Upgrade", w.transform, "업그레이드", () => w.OnClick_Menu(0));
-            w.CellCostText = MenuBtn("Btn_Sell", w.transform, "판매", () => w.OnClick_Menu(1));
+            w.UpgradeCostText = MenuBtn("Btn_Upgrade", w.transform, "업그레이드", () => w.OnClick_Menu(0), -80);
+            w.CellCostText = MenuBtn("Btn_Sell", w.transform, "판매", () => w.OnClick_Menu(1), 80);
             return w;
         }
 
         // Upgrade/sell button (FtButton_Upgrade wires its own EventTrigger); returns its cost text.
-        static Text MenuBtn(string name, Transform parent, string label, UnityEngine.Events.UnityAction onClick)
+        static Text MenuBtn(string name, Transform parent, string label, UnityEngine.Events.UnityAction onClick, float x)
         {
-            var b = Btn(name, parent, label, onClick);
+            var b = At(Btn(name, parent, label, onClick), x, 110, 150, 100);
             States(b.transform);
             b.gameObject.AddComponent<FtButton_Upgrade>();
             return Txt("Cost", b.transform, "");
@@ -165,7 +174,8 @@ namespace Zensator.DreamTower
 
         static FtWindow_InGameResult Result(Transform canvas)
         {
-            var w = Add<FtWindow_InGameResult>("Window_GameResult", canvas, false);
+            var w = Cover(Add<FtWindow_InGameResult>("Window_GameResult", canvas, false), 1920, 1080);
+            Rows(-150);
             var t = w.transform;
             var m = w.Mapping;
             var s = Ui("TitleSuccess", t);
@@ -194,7 +204,8 @@ namespace Zensator.DreamTower
             ResultBtn("Result_Rank", t, "랭킹", w.OnClick_Rank);
             ResultBtn("Result_Next", t, "다음 스테이지", w.OnClick_NextStage);
             ResultBtn("Result_Note", t, "오답노트", w.OnClick_OpenQuestNotice);
-            var bp = w.BlockPopup = Img("BlockPopup", t, false).gameObject;
+            var bp = w.BlockPopup = Cover(Ui("BlockPopup", t, false), 800, 400).gameObject;
+            Rows(-100);
             Txt("Text", bp.transform, "준비 중인 기능입니다.");
             Btn("ResultBlock_Close", bp.transform, "닫기", w.OnClick_CloseBlockPopup);
             return w;
@@ -209,7 +220,8 @@ namespace Zensator.DreamTower
 
         static FtWindow_QuestNote QuestNote(Transform canvas)
         {
-            var w = Add<FtWindow_QuestNote>("Window_QuestNote", canvas, false);
+            var w = Cover(Add<FtWindow_QuestNote>("Window_QuestNote", canvas, false), 1920, 1080);
+            Rows(-300);
             var t = w.transform;
             var m = w.Mapping;
             Txt("Title", t, "오답노트");

@@ -28,7 +28,9 @@ namespace Zensator.DreamTower
             Canvas mc = Cv("Canvas_Main", wm.transform, 0), pc = Cv("Canvas_Post", wm.transform, 10);
             wm.CanvasUI.MainCanvas = mc;
             wm.CanvasUI.PostCanvas = pc;
+            // HUD numbers and bars only show; the pointer passes through them to the world.
             var hudRoot = Ui("HudRoot", mc.transform);
+            hudRoot.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
             var w = wm.WindowsUI;
             var m = mc.transform;
             w.Logo = Logo(m);
@@ -40,12 +42,12 @@ namespace Zensator.DreamTower
             w.GameResult = Result(m);
             w.QuestNote = QuestNote(m);
             var pr = wm.Production;
-            pr.FadeInOutPannel = Panel("FadeInOutPannel", pc.transform, 1920, 1080).GetComponent<Image>();
+            pr.FadeInOutPannel = Cover(Ui("FadeInOutPannel", pc.transform), 1920, 1080).GetComponent<Image>();
             pr.FadeInOutPannel.color = new Color(0, 0, 0, 0);
-            pr.LoadingImage = Panel("LoadingImage", pc.transform, 1920, 1080).GetComponent<Image>();
-            pr.LoadingImageRt = R(pr.LoadingImage);
+            pr.LoadingImageRt = Cover(Ui("LoadingImage", pc.transform), 1920, 1080);
+            pr.LoadingImage = pr.LoadingImageRt.GetComponent<Image>();
             Txt("Text", pr.LoadingImageRt, "로딩 중...");
-            pr.InGameTowerBlockImage = Panel("InGameTowerBlockImage", pc.transform, 1920, 1080).gameObject;
+            pr.InGameTowerBlockImage = Cover(Ui("InGameTowerBlockImage", pc.transform), 1920, 1080).gameObject;
 
             var hud = Obj("HudManager", null).AddComponent<FtHudManager>();
             hud.Setting.HudRoot = hudRoot;
@@ -88,7 +90,7 @@ namespace Zensator.DreamTower
         {
             var w = Add<FtWindow_Logo>("Window_Logo", canvas, false);
             var t = w.transform;
-            Rows();
+            Rows(-300);
             Txt("Title", t, "드림타워", 80);
             Btn("Btn_LogIn", t, "로그인", w.OnClick_MainPage_LogInPageOpen);
             Btn("Btn_Guest", t, "게스트 로그인", w.TempGuestLogIn);
@@ -97,9 +99,8 @@ namespace Zensator.DreamTower
             var li = Add<FtPopup_Logo_LogIn>("LogInPage", t, false);
             li.gameObject.AddComponent<CanvasGroup>();
             li.ProductionTime = 0.5f;
-            var bg = li.Background = At(Ui("Background", li.transform), 0, 0, 720, 506);
-            bg.gameObject.AddComponent<Image>();
-            Rows();
+            var bg = li.Background = Cover(Ui("Background", li.transform), 720, 506);
+            Rows(200);
             Txt("Title", bg, "로그인");
             Btn("LogIn_Close", bg, "닫기", li.OnClick_LogInPage_Close);
             var p = Ui("P_ID", bg);
@@ -121,17 +122,17 @@ namespace Zensator.DreamTower
 
             var g = Add<FtPopup_Logo_GuestLogIn>("GuestLogInPage", t, false);
             bg = g.Background = Panel("Background", g.transform, 720, 386);
-            Rows();
+            Rows(150);
             Txt("Title", bg, "게스트 로그인 (학년 선택)");
             Btn("Guest_Close", bg, "닫기", g.OnClick_GuestLogInPage_Close);
-            g.SelectGrade = Row(Add<Dropdown>("SelectGrade", bg));
+            g.SelectGrade = Control<Dropdown>("SelectGrade", bg);
             for (int i = 3; i <= 6; i++)
                 g.SelectGrade.options.Add(new Dropdown.OptionData(i + "학년"));
             g.LogInButton = Btn("Guest_LogIn", bg, "입장하기", g.OnClick_GuestLogInPage_LogIn).gameObject;
 
             var j = Add<FtPopup_Logo_JoinMemberShip>("JoinPage", t, false);
             bg = j.Background = Panel("Background", j.transform, 720, 856);
-            Rows();
+            Rows(380);
             Txt("Title", bg, "회원가입");
             Btn("Join_Close", bg, "닫기", j.OnClick_JoinPage_Close);
             j.IFD_ID = Field("IFD_ID", bg);
@@ -150,7 +151,7 @@ namespace Zensator.DreamTower
 
             var n = Add<FtPopup_Logo_Notice>("NoticePage", t, false);
             bg = n.Background = Panel("Background", n.transform, 600, 300);
-            Rows();
+            Rows(-80);
             n.NoticeText = Txt("NoticeText", bg, "");
             Btn("Notice_OK", bg, "확인", n.OnClick_Notice_Close);
             return w;
@@ -176,7 +177,7 @@ namespace Zensator.DreamTower
 
             var m = Add<FtPopup_Lobby_Main>("MainPage", root);
             var bg = m.Background = Panel("Background", m.transform, 720, 506);
-            Rows();
+            Rows(150);
             Txt("Title", bg, "로비");
             m.Icon.Stage = Btn("Lobby_Stage", bg, "스테이지 선택", m.OnClick_PageOpenMainStageSelect).gameObject;
             m.Icon.MyInfo = Btn("Lobby_MyInfo", bg, "내 정보", m.OnClick_PageOpenMyInfo).gameObject;
@@ -185,7 +186,7 @@ namespace Zensator.DreamTower
 
             var s = stage = Add<FtPopup_Lobby_StageSelect>("StageSelectPage", root, false);
             bg = s.Background = Panel("Background", s.transform, 1000, 810);
-            Rows();
+            Rows(300);
             Txt("Title", bg, "스테이지 선택");
             var st = new GameObject[6];
             for (int i = 0; i < 6; i++)
@@ -206,7 +207,7 @@ namespace Zensator.DreamTower
 
             var ss = Add<FtPopup_Lobby_SubStageSelect>("SubStageSelectPage", root, false);
             bg = ss.Background = Panel("Background", ss.transform, 1000, 320);
-            Rows();
+            Rows(110);
             Txt("Title", bg, "단계 선택");
             var subs = new FtButton_SubStageSelect[3];
             for (int i = 0; i < 3; i++)
@@ -229,7 +230,7 @@ namespace Zensator.DreamTower
 
             var mi = Add<FtPopup_Lobby_MyInfo>("MyInfoPage", root, false);
             bg = mi.Background = Panel("PopupBackground", mi.transform, 720, 759);
-            Rows();
+            Rows(-300);
             Txt("Title", bg, "내 정보");
             string[] rows = { "School", "Grade", "MyClass", "Name", "Number", "Teacher", "MaxScore", "MaxStage" },
                 labels = { "학교", "학년", "반", "이름", "번호", "선생님", "최고 점수", "최고 스테이지" };
@@ -251,7 +252,7 @@ namespace Zensator.DreamTower
         {
             var w = Add<FtWindow_Rank>("Window_Rank", canvas, false);
             var bg = w.Background = Panel("Background", w.transform, 1400, 1000);
-            Rows();
+            Rows(450);
             Txt("Title", bg, "랭킹");
             var my = Ui("MyData", bg);
             var d = w.MyData;
@@ -344,19 +345,25 @@ namespace Zensator.DreamTower
             return c;
         }
 
-        // A panel covering what lies below it: Image + CanvasGroup (popups block their input through it while animating).
-        static RectTransform Panel(string name, Transform parent, float w = 1000, float h = 1000, bool active = true)
+        // An Image that takes the pointer over the given size (a popup covering what lies below).
+        static T Cover<T>(T c, float w, float h) where T : Component
         {
-            var rt = At(Ui(name, parent, active), 0, 0, w, h);
-            rt.gameObject.AddComponent<Image>();
+            c.gameObject.AddComponent<Image>();
+            return At(c, 0, 0, w, h);
+        }
+
+        // A popup background: Cover + CanvasGroup (the popups block their input through it while animating).
+        static RectTransform Panel(string name, Transform parent, float w, float h)
+        {
+            var rt = Cover(Ui(name, parent), w, h);
             rt.gameObject.AddComponent<CanvasGroup>();
             return rt;
         }
 
-        // Controls of a page stack in rows from the top (Rows() starts a page), all parents sharing the centre.
-        static int _row;
-        static void Rows() => _row = 0;
-        static T Row<T>(T c) where T : Component => At(c, 0, 380 - 75 * _row++, 360, 60);
+        // Controls of a page stack in rows downwards from Rows(top); their parents all share the screen centre.
+        static float _row;
+        static void Rows(float top) => _row = top;
+        static T Row<T>(T c) where T : Component => At(c, 0, (_row -= 70) + 70, 360, 56);
 
         // A button with an Image, a child Text "Text" as its label (null: none) and its onClick handler.
         static Button Btn(string name, Transform parent, string label, UnityAction onClick = null, bool active = true)
@@ -371,7 +378,10 @@ namespace Zensator.DreamTower
 
         static Text Lbl(Component c) => c.GetComponentInChildren<Text>(true);
 
-        static InputField Field(string name, Transform parent) => Row(Add<InputField>(name, parent));
+        static T Control<T>(string name, Transform parent) where T : Selectable
+            => Row(Add<Image>(name, parent)).gameObject.AddComponent<T>();
+
+        static InputField Field(string name, Transform parent) => Control<InputField>(name, parent);
 
         // EventTrigger entries as the scene sets them (null: no entry).
         static void Trig(GameObject go, Action enter, Action down, Action exit, Action up)
