@@ -105,7 +105,7 @@ namespace Zensator.DreamTower
             a.AddState("ActionStart", "ActionStart", 0.5f, false, null);
             a.AddState("Move", "Move", 1, true, null);
             a.AddState("Attack", "Attack", 1, false, null, (0.5f, "OnAttack"));
-            a.AddState("Die", "Die", 0.5f, false, null);
+            a.AddState("Die", "Die", 0.5f, false, "Die");
             a.AddState("Skill", "Skill", 1, false, null, (0.5f, "OnSkill"));
         }
 

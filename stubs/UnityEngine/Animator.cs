@@ -13,7 +13,8 @@ namespace UnityEngine
         [NonSerialized] float t;
         public float speed = 1;
 
-        // Stand-in only: trigger = the trigger that enters the state (also its name); a non-loop clip ends in `next` (null = hold the last frame).
+        // Stand-in only: trigger = the trigger that enters the state (also its name); a non-loop clip ends in `next` (null = hold the last frame;
+        // its own trigger = a final state, such as Die, that no trigger leaves).
         // Events are method names called at normalized times on the components of this GameObject. The first state added is the entry state.
         public void AddState(string trigger, string clip, float length, bool loop, string next, params (float time, string method)[] events)
             => states.Add(new State { trigger = trigger, clip = new AnimationClip { name = clip, length = length }, loop = loop, next = next, events = events });
@@ -25,7 +26,7 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             var s = states.Find(x => x.trigger == name);
-            if (s != null && s != Cur) Enter(s);
+            if (s != null && s != Cur && cur.next != cur.trigger) Enter(s);
         }
         public void ResetTrigger(string name) { }
 
@@ -46,7 +47,7 @@ namespace UnityEngine
                 else if (a <= e.time && (e.time < b || e.time >= 1 && a < 1 && b >= 1)) Send(e.method);
                 if (cur != s) return;
             }
-            if (!s.loop && s.next != null && b >= 1)
+            if (!s.loop && s.next != null && s.next != s.trigger && b >= 1)
             {
                 var n = states.Find(x => x.trigger == s.next);
                 if (n != null) Enter(n);

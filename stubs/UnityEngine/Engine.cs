@@ -42,6 +42,9 @@ namespace UnityEngine
                     try { a(); } catch (Exception e) { Debug.LogError(Describe(e)); }
             foreach (var c in list)
                 if (c.started && Live(c)) c.Call("LateUpdate");
+            GUI.drawn.Clear();
+            foreach (var c in list)
+                if (c.started && Live(c)) c.Call("OnGUI");
             while (doomed.Count > 0)
             {
                 var d = doomed.ToArray();

@@ -1,4 +1,6 @@
-// Stand-in for Unity's IMGUI (GUI, GUIStyle) as FtFrameChecker.OnGUI uses it; draws nothing (Unity can't run here).
+// Stand-in for Unity's IMGUI (GUI, GUIStyle) as FtFrameChecker.OnGUI uses it: keeps the last frame's labels for the player's `screen` (Unity can't run here).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft }
@@ -11,6 +13,7 @@ namespace UnityEngine
     }
     public static class GUI
     {
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        internal static readonly List<string> drawn = new();
+        public static void Label(Rect position, string text, GUIStyle style) => drawn.Add(text);
     }
 }

@@ -238,6 +238,7 @@ namespace UnityEngine
             lines.Add("world:");
             var cam = MainCamera();
             foreach (var r in Engine.Roots) World(r.transform, cam, lines);
+            if (GUI.drawn.Count > 0) lines.Add("gui: " + string.Join(" | ", GUI.drawn));
             return string.Join(Environment.NewLine, lines) + Environment.NewLine;
         }
 
