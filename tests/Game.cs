@@ -18,5 +18,12 @@ namespace DreamTower.Tests
         public static string Play(params string[] commands) => string.Concat(commands.Select(Player.Execute));
 
         public static GameObject Find(string name) => GameObject.Find(name);
+
+        // The text of the active object's Text (null if it is hidden).
+        public static string Text(string name) => Find(name)?.GetComponent<UnityEngine.UI.Text>()?.text;
+
+        // Logs in as a guest and enters a stage (buttons StageN, SubN) with clicks; ends with the help popup open.
+        public static string EnterStage(int stage, int sub) => Start() + Play("wait 2", "click Btn_Guest", "wait 1", "click Guest_LogIn",
+            "wait 4", "click Lobby_Stage", "wait 1", "click Stage" + stage, "wait 1", "click Sub" + sub, "wait 12");
     }
 }
