@@ -32,15 +32,6 @@ namespace Zensator.DreamTower
     public enum eQuestState { }
     public enum eRankingType { }
 
-    public interface Interface_FtScene
-    {
-        void SceneInit();
-        void SceneClear();
-    }
-
-    public interface Interface_FtWindow
-    {
-        void WindowInit();
-        void WindowClear();
-    }
+    public interface Interface_FtScene { }
+    public interface Interface_FtWindow { }
 }

@@ -40,7 +40,7 @@ namespace Zensator.DreamTower
             si.Timer = Img("Timer", sp.transform);
             si.Text_Timer = Txt("Text_Timer", si.Timer.transform, "");
             si.FakeTimer = Txt("FakeTimer", si.Timer.transform, "");
-            si.GameStart = R(Txt("GameStart", sp.transform, "게임 시작!", 80));
+            si.GameStart = R(Txt("GameStart", sp.transform, "게임 시작!"));
             sp.Production.DstTimer = Ui("DstTimer", sp.transform);
             sp.Production.DstTimer.anchoredPosition = new Vector2(-860, 300);
 
@@ -60,7 +60,7 @@ namespace Zensator.DreamTower
             qi.QuestBlocker = qk.gameObject;
             var ce = q.Combo.ComboEffect = At(Ui("ComboEffect", t), 700, 0);
             for (int i = 0; i < 3; i++)
-                Txt("Text", Txt("Combo" + (i + 1), ce, "", 60 + 10 * i).transform, "", 60 + 10 * i);
+                Txt("Text", Txt("Combo" + (i + 1), ce, "").transform, "");
             Txt("Label", ce, "콤보!");
 
             var h = Cover(Add<FtPopup_InGame_Help>("Help", t, false), 1200, 900);
@@ -146,7 +146,7 @@ namespace Zensator.DreamTower
                 {
                     var b = At(Btn("Tower" + (i + 1), set, null), (i - (n - 1) / 2f) * 130, 110, 120, 120);
                     var c = b.gameObject.AddComponent<FtConstructButton>();
-                    c.Text_Cost = Txt("Cost", b.transform, "");
+                    Txt("Cost", b.transform, "");
                     var im = States(b.transform);
                     (c.Icon, c.PressIcon, c.HoverImage) = (im[0], im[1], im[2]);
                     b.gameObject.AddComponent<FtButton_Construct>();
@@ -180,7 +180,7 @@ namespace Zensator.DreamTower
             var m = w.Mapping;
             var s = Ui("TitleSuccess", t);
             m.TitleSuccessRoot = s.gameObject;
-            Txt("Title", s, "스테이지 성공!", 80);
+            Txt("Title", s, "스테이지 성공!");
             m.Success_RibbonL = R(Img("RibbonL", s));
             m.Success_RibbonR = R(Img("RibbonR", s));
             m.Success_StarL = R(Txt("StarL", s, "★"));
@@ -188,7 +188,7 @@ namespace Zensator.DreamTower
             m.Success_StarR = R(Txt("StarR", s, "★"));
             var f = Ui("TitleFail", t);
             m.TitleFailRoot = f.gameObject;
-            Txt("Title", f, "스테이지 실패...", 80);
+            Txt("Title", f, "스테이지 실패...");
             m.Fail_Glow = R(Img("Glow", f));
             m.Fail_SpearL = R(Img("SpearL", f));
             m.Fail_SpearR = R(Img("SpearR", f));

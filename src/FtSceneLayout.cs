@@ -34,7 +34,7 @@ namespace Zensator.DreamTower
             var w = wm.WindowsUI;
             var m = mc.transform;
             w.Logo = Logo(m);
-            w.Lobby = Lobby(m, out var stageSelect);
+            w.Lobby = Lobby(m);
             w.Rank = Rank(m);
             w.InGame = InGame(m);
             w.ConstructMenu = ConstructMenu(m);
@@ -75,9 +75,7 @@ namespace Zensator.DreamTower
             Obj(s.MainGameScene, sm, false).AddComponent<FtScene_InGame>().Interaction.RangeUI = range;
             Obj("SoundManager", root.transform).AddComponent<JSoundManager>();
             Obj("FrameChecker", root.transform).AddComponent<FtFrameChecker>();
-            var dc = Obj("DataCenter", root.transform).AddComponent<FtDataCenter>();
-            dc.lobby = w.Lobby;
-            dc.stageSelect = stageSelect;
+            Obj("DataCenter", root.transform).AddComponent<FtDataCenter>().lobby = w.Lobby;
             Obj("PrefabManager", root.transform).AddComponent<FtPrefabManager>();
 
             foreach (var go in _roots)
@@ -91,7 +89,7 @@ namespace Zensator.DreamTower
             var w = Add<FtWindow_Logo>("Window_Logo", canvas, false);
             var t = w.transform;
             Rows(-300);
-            Txt("Title", t, "드림타워", 80);
+            Txt("Title", t, "드림타워");
             Btn("Btn_LogIn", t, "로그인", w.OnClick_MainPage_LogInPageOpen);
             Btn("Btn_Guest", t, "게스트 로그인", w.TempGuestLogIn);
             Btn("Btn_Exit", t, "게임 종료", w.OnClick_MainPage_ExitGame);
@@ -169,7 +167,7 @@ namespace Zensator.DreamTower
             Trig(b.gameObject, f.OnEvent_PointerEnter, f.OnEvent_PointerDown, f.OnEvent_PointerExit, f.OnEvent_PointerUp);
         }
 
-        static FtWindow_Lobby Lobby(Transform canvas, out FtPopup_Lobby_StageSelect stage)
+        static FtWindow_Lobby Lobby(Transform canvas)
         {
             var w = Add<FtWindow_Lobby>("Window_Lobby", canvas, false);
             var root = Ui("Popups", w.transform);
@@ -180,11 +178,11 @@ namespace Zensator.DreamTower
             Rows(150);
             Txt("Title", bg, "로비");
             m.Icon.Stage = Btn("Lobby_Stage", bg, "스테이지 선택", m.OnClick_PageOpenMainStageSelect).gameObject;
-            m.Icon.MyInfo = Btn("Lobby_MyInfo", bg, "내 정보", m.OnClick_PageOpenMyInfo).gameObject;
-            m.Icon.Rank = Btn("Lobby_Rank", bg, "랭킹", m.OnClick_PageOpenRank).gameObject;
+            Btn("Lobby_MyInfo", bg, "내 정보", m.OnClick_PageOpenMyInfo);
+            Btn("Lobby_Rank", bg, "랭킹", m.OnClick_PageOpenRank);
             Btn("Lobby_BackLogo", bg, "로고 화면으로", m.OnClick_BackLogo);
 
-            var s = stage = Add<FtPopup_Lobby_StageSelect>("StageSelectPage", root, false);
+            var s = Add<FtPopup_Lobby_StageSelect>("StageSelectPage", root, false);
             bg = s.Background = Panel("Background", s.transform, 1000, 810);
             Rows(300);
             Txt("Title", bg, "스테이지 선택");
@@ -321,11 +319,10 @@ namespace Zensator.DreamTower
         }
 
         // Labels and decorations take no raycasts, so only controls and panels catch the pointer.
-        static Text Txt(string name, Transform parent, string text, int size = 30)
+        static Text Txt(string name, Transform parent, string text)
         {
             var t = Add<Text>(name, parent);
             t.text = text;
-            t.fontSize = size;
             t.raycastTarget = false;
             return t;
         }
@@ -366,9 +363,9 @@ namespace Zensator.DreamTower
         static T Row<T>(T c) where T : Component => At(c, 0, (_row -= 70) + 70, 360, 56);
 
         // A button with an Image, a child Text "Text" as its label (null: none) and its onClick handler.
-        static Button Btn(string name, Transform parent, string label, UnityAction onClick = null, bool active = true)
+        static Button Btn(string name, Transform parent, string label, UnityAction onClick = null)
         {
-            var rt = Row(Ui(name, parent, active));
+            var rt = Row(Ui(name, parent));
             rt.gameObject.AddComponent<Image>();
             var b = rt.gameObject.AddComponent<Button>();
             if (label != null) Txt("Text", rt, label);
@@ -400,14 +397,14 @@ namespace Zensator.DreamTower
             E(EventTriggerType.PointerUp, up);
         }
 
-        static FtDynamicText Dyn(string name, Transform parent, eDynamicText type, int size = 30)
+        static FtDynamicText Dyn(string name, Transform parent, eDynamicText type)
         {
-            var t = Txt(name, parent, "0", size);
+            var t = Txt(name, parent, "0");
             var d = t.gameObject.AddComponent<FtDynamicText>();
             d.MyType = type;
             d.TargetText = t;
-            d.DSize.DefaultFontSize = size;
-            d.DSize.MaxFontSize = size + 10;
+            d.DSize.DefaultFontSize = 30;
+            d.DSize.MaxFontSize = 40;
             return d;
         }
 

@@ -1,10 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Zensator.DreamTower
 {
-    // The learning platform's server can't be had here: the session and the clears stay in
-    // memory, and no network call is made.
+    // The learning platform's server can't be had here: the session stays in memory, and no
+    // network call is made.
     public static class NetworkManager
     {
         public static int grade;
@@ -12,8 +11,6 @@ namespace Zensator.DreamTower
         public static int level;
         public static bool isLogin;
         public static bool isGuestLogin;
-
-        private static readonly HashSet<(int, int, int)> _clears = new HashSet<(int, int, int)>();
 
         // Opens a guest session; guests' clears and records are not reported.
         public static void Login()
@@ -32,7 +29,6 @@ namespace Zensator.DreamTower
 
         public static void StageClear(int grade, int stageNum, int level)
         {
-            _clears.Add((grade, stageNum, level));
             Debug.Log($"[Network] stage clear: grade {grade}, stage {stageNum}, level {level}");
         }
     }

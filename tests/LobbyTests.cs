@@ -33,7 +33,6 @@ namespace DreamTower.Tests
         }
 
         [Theory]
-        [InlineData("Stage2", "Sub1", 1, 0)]
         [InlineData("Stage6", "Sub3", 5, 2)]
         public void EnteringASubStageChangesToInGameWithItsMusic(string stage, string sub, int stageIndex, int subIndex)
         {

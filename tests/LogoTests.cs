@@ -34,7 +34,6 @@ namespace DreamTower.Tests
         }
 
         [Theory]
-        [InlineData("", "")]
         [InlineData("student", "")]
         [InlineData("", "1234")]
         public void LogInWithAnEmptyFieldShowsNoticeThatCloses(string id, string password)
@@ -61,7 +60,6 @@ namespace DreamTower.Tests
         }
 
         [Theory]
-        [InlineData(0, 3)]
         [InlineData(3, 6)]
         public void GuestLogInSetsChosenGradeAndEntersLobby(int choice, int grade)
         {

@@ -3,11 +3,8 @@ using UnityEngine;
 namespace Zensator
 {
     // No audio device here: keeps the music and mute state and logs what would play.
-    public class JSoundManager : MonoBehaviour
+    public class JSoundManager : JSingleton<JSoundManager>
     {
-        private static JSoundManager _instance;
-        public static JSoundManager Instance => _instance != null ? _instance : (_instance = FindObjectOfType<JSoundManager>(true));
-
         private string _bgm = "";
         private bool _muted;
 

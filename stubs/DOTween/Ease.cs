@@ -3,12 +3,11 @@ using System;
 
 namespace DG.Tweening
 {
+    // Numbered as in DOTween (families Sine to Bounce, each In, Out, InOut): EaseManager counts on it.
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
+        Unset, Linear, OutQuad = 6, InCubic = 8, OutCubic, InOutCubic, OutQuart = 12, InOutQuint = 16, InExpo, InOutExpo = 19,
+        OutCirc = 21, InOutCirc, InBack = 26, OutBack, OutBounce = 30
     }
 }
 
@@ -24,31 +23,20 @@ namespace DG.Tweening.Core.Easing
             int i = (int)ease - 2, family = i / 3;
             switch (i % 3)
             {
-                case 0: return In(family, t, false);
-                case 1: return 1 - In(family, 1 - t, false);
-                default: return t < 0.5f ? In(family, 2 * t, true) / 2 : 1 - In(family, 2 - 2 * t, true) / 2;
+                case 0: return In(family, t);
+                case 1: return 1 - In(family, 1 - t);
+                default: return t < 0.5f ? In(family, 2 * t) / 2 : 1 - In(family, 2 - 2 * t) / 2;
             }
         }
 
         // The "in" curve of each family; the "out" and "in-out" curves mirror it.
-        static float In(int family, float t, bool inOut)
+        static float In(int family, float t)
         {
             switch (family)
             {
-                case 0: return 1 - MathF.Cos(t * MathF.PI / 2);
                 case 5: return t <= 0 ? 0 : MathF.Pow(2, 10 * (t - 1));
                 case 6: return 1 - MathF.Sqrt(Math.Max(0, 1 - t * t));
-                case 7:
-                    {
-                        if (t <= 0 || t >= 1) return t <= 0 ? 0 : 1;
-                        float p = inOut ? 0.45f : 0.3f;
-                        return -MathF.Pow(2, 10 * (t - 1)) * MathF.Sin((t - 1 - p / 4) * 2 * MathF.PI / p);
-                    }
-                case 8:
-                    {
-                        float s = inOut ? 1.70158f * 1.525f : 1.70158f;
-                        return t * t * ((s + 1) * t - s);
-                    }
+                case 8: { const float s = 1.70158f; return t * t * ((s + 1) * t - s); }
                 case 9: return 1 - OutBounce(1 - t);
                 default: return MathF.Pow(t, family + 1);
             }

@@ -47,11 +47,11 @@ namespace DG.Tweening
                 return p => target.anchoredPosition = from + (Vector2)shake(p);
             });
 
-        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1) =>
+        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10) =>
             DOTween.Add(target, duration, () =>
             {
                 Vector3 from = target.localEulerAngles;
-                var shake = Punch(punch, duration, vibrato, elasticity);
+                var shake = Punch(punch, duration, vibrato, 1);
                 return p => target.localEulerAngles = from + shake(p);
             });
 
@@ -71,7 +71,7 @@ namespace DG.Tweening
                 };
             });
 
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+        public static int DOKill(this Component target) => DOTween.Kill(target);
 
         static int Typed(string text, int count, out string head)
         {

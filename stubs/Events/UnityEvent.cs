@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<D> calls;
         public void AddListener(D call) => (calls ??= new List<D>()).Add(call);
-        public void RemoveListener(D call) => calls?.Remove(call);
         public void RemoveAllListeners() => calls?.Clear();
         protected D[] Calls => calls?.ToArray() ?? Array.Empty<D>();
     }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's Animator: a plain state machine given by the prefab through AddState (Unity can't run here).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,7 +30,7 @@ namespace UnityEngine
         public void ResetTrigger(string name) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-            => Cur == null ? default : new AnimatorStateInfo { normalizedTime = t, length = cur.clip.length, name = cur.trigger };
+            => Cur == null ? default : new AnimatorStateInfo { normalizedTime = t };
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer)
             => Cur == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = cur.clip } };
 
@@ -68,10 +67,7 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string name;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool IsName(string n) => name == n;
     }
 
     public struct AnimatorClipInfo

@@ -24,8 +24,3 @@ namespace UnityEngine
         public RequireComponent(Type type) { this.type = type; }
     }
 }
-
-namespace UnityEngine.Serialization { class Placeholder { } }
-namespace UnityEngine.SceneManagement { class Placeholder { } }
-namespace UnityEngine.Playables { class Placeholder { } }
-namespace UnityEngine.Jobs { class Placeholder { } }

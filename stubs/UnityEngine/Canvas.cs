@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
     // Every root canvas is laid out in screen pixels (world x/y = screen x/y), whatever its renderMode:
     // it drives its RectTransform to cover the screen, centred on it.

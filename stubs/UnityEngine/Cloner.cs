@@ -87,11 +87,6 @@ namespace UnityEngine
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
                 case string: return v;
-                case Delegate d:
-                    Delegate r = null;
-                    foreach (var x in d.GetInvocationList())
-                        r = Delegate.Combine(r, x.Target is Object to && map.TryGetValue(to, out var nt) ? Delegate.CreateDelegate(x.GetType(), nt, x.Method) : x);
-                    return r;
             }
             var t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || t.IsValueType && t.Assembly == Stubs || depth > 10) return v;

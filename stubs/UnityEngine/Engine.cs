@@ -158,7 +158,7 @@ namespace UnityEngine
         internal static void Reset() { timeScale = 1; time = 0; frameCount = 0; }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Space = 32, F1 = 282 }
+    public enum KeyCode { Return = 13, Space = 32, F1 = 282 }
 
     public static partial class Input
     {

@@ -80,8 +80,7 @@ namespace UnityEngine
 
             // As Unity's input module: enter, press, release, click; the pointer leaves after the frame.
             var es = EventSystem.current;
-            var d = new PointerEventData(es);
-            if (go.transform is RectTransform rt) d.position = Center(rt);
+            var d = new PointerEventData();
             var chain = new List<GameObject>();
             for (var t = go.transform; t != null; t = t.parent) chain.Add(t.gameObject);
             foreach (var g in chain) Send<IPointerEnterHandler>(g, h => h.OnPointerEnter(d));

@@ -32,8 +32,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider?.transform;
     }
 
@@ -94,13 +92,13 @@ namespace UnityEngine
                         if (c is Collider col && col.enabled && !c.dead)
                         {
                             float t = col.Hit(ray.origin, ray.direction);
-                            if (t >= 0 && t <= maxDistance) hits.Add(new RaycastHit { collider = col, distance = t, point = ray.origin + ray.direction * t });
+                            if (t >= 0 && t <= maxDistance) hits.Add(new RaycastHit { collider = col });
                         }
             return hits.ToArray();
         }
     }
 
-    // Plays for main.duration seconds (scaled time) unless main.loop; playOnAwake starts it when its object activates; it only runs while active.
+    // Plays for main.duration seconds (scaled time) unless main.loop; starts when its object activates; it only runs while active.
     public sealed class ParticleSystem : Component
     {
         public struct MainModule
@@ -108,10 +106,9 @@ namespace UnityEngine
             internal ParticleSystem ps;
             public float duration { get => ps.duration; set => ps.duration = value; }
             public bool loop { get => ps.loop; set => ps.loop = value; }
-            public bool playOnAwake { get => ps.playOnAwake; set => ps.playOnAwake = value; }
         }
         float duration = 5;
-        bool loop = true, playOnAwake = true;
+        bool loop = true;
         [NonSerialized] bool playing, paused;
         [NonSerialized] float time;
 
@@ -119,7 +116,7 @@ namespace UnityEngine
         public bool isPlaying => playing && !paused;
         public bool isStopped => !playing;
 
-        void OnEnable() { if (playOnAwake) Play(); }
+        void OnEnable() => Play();
         void OnDisable() { playing = paused = false; }
 
         public void Play() => Play(true);
@@ -143,7 +140,6 @@ namespace UnityEngine
 
     public sealed class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
