@@ -84,6 +84,7 @@ namespace Zensator.DreamTower
                 FtAttacker _owner = (FtAttacker)this.State.Owner;
                 _owner.AttackerState.ActorState = eAttackerState.Move;
                 _owner.Animator.SetTrigger(eStateInfo.Move.ToString());
+                JSingleton<FtWindowManager>.Instance.InGameTowerBlockImage.gameObject.SetActive(false);
 
                 Object.Destroy(this.gameObject);
                 return;

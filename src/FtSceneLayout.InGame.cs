@@ -6,10 +6,12 @@ namespace Zensator.DreamTower
 {
     public static partial class FtSceneLayout
     {
-        static FtWindow_InGame InGame(Transform canvas)
+        static FtWindow_InGame InGame(Transform canvas, FtWindowManager.NProduction pr)
         {
             var w = Add<FtWindow_InGame>("Window_InGame", canvas, false);
             var t = w.transform;
+            // Below all in-game UI: while the boss moves towers it takes the touches meant for the map only.
+            pr.InGameTowerBlockImage = Cover(Ui("InGameTowerBlockImage", t), 1920, 1080).gameObject;
 
             // Top bar: the code slides the icons inside their corner groups.
             var tb = Add<FtPopup_InGame_TopBar>("TopBar", t);
@@ -63,7 +65,8 @@ namespace Zensator.DreamTower
                 Txt("Text", Txt("Combo" + (i + 1), ce, "").transform, "");
             Txt("Label", ce, "콤보!");
 
-            var h = Cover(Add<FtPopup_InGame_Help>("Help", t, false), 1200, 900);
+            // Help, pause and hint pause the game: each covers the screen, so nothing outside it takes a click.
+            var h = Cover(Add<FtPopup_InGame_Help>("Help", t, false), 1920, 1080);
             Rows(-300);
             h.HelpImage = Img("HelpImage", h.transform);
             h.TextCount = Txt("TextCount", h.transform, "");
@@ -71,7 +74,7 @@ namespace Zensator.DreamTower
             Btn("Help_Right", h.transform, ">", h.OnClick_RightArrow);
             Btn("Help_Close", h.transform, "닫기", h.OnClick_Close);
 
-            var pa = Cover(Add<FtPopup_InGame_Pause>("Pause", t, false), 600, 700);
+            var pa = Cover(Add<FtPopup_InGame_Pause>("Pause", t, false), 1920, 1080);
             Rows(200);
             Txt("Title", pa.transform, "일시정지");
             Btn("Pause_Continue", pa.transform, "계속하기", pa.OnClick_Continue);
@@ -81,7 +84,7 @@ namespace Zensator.DreamTower
             pa.MuteOn = Resources.Load<Sprite>("04. Sprite/UI/MuteOn");
             pa.MuteOff = Resources.Load<Sprite>("04. Sprite/UI/MuteOff");
 
-            var hi = Cover(Add<FtPopup_InGame_Hint>("Hint", t, false), 800, 500);
+            var hi = Cover(Add<FtPopup_InGame_Hint>("Hint", t, false), 1920, 1080);
             Rows(-150);
             Txt("Title", hi.transform, "힌트");
             hi.TextHint = Txt("TextHint", hi.transform, "");

@@ -36,7 +36,7 @@ namespace Zensator.DreamTower
             w.Logo = Logo(m);
             w.Lobby = Lobby(m);
             w.Rank = Rank(m);
-            w.InGame = InGame(m);
+            w.InGame = InGame(m, wm.Production);
             w.ConstructMenu = ConstructMenu(m);
             w.UpgradeMenu = UpgradeMenu(m);
             w.GameResult = Result(m);
@@ -47,7 +47,6 @@ namespace Zensator.DreamTower
             pr.LoadingImageRt = Cover(Ui("LoadingImage", pc.transform), 1920, 1080);
             pr.LoadingImage = pr.LoadingImageRt.GetComponent<Image>();
             Txt("Text", pr.LoadingImageRt, "로딩 중...");
-            pr.InGameTowerBlockImage = Cover(Ui("InGameTowerBlockImage", pc.transform), 1920, 1080).gameObject;
 
             var hud = Obj("HudManager", null).AddComponent<FtHudManager>();
             hud.Setting.HudRoot = hudRoot;

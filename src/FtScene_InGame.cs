@@ -333,6 +333,9 @@ namespace Zensator.DreamTower {
         public void SceneInit() {
             // Reset here so Update stays idle while the scene rebuilds.
             InnerData.StartStage = false;
+            // A tower-change skill cut short by the end of the last stage (or paused in it) leaves no block image behind.
+            JSingleton<FtWindowManager>.Instance.InGameTowerBlockImage.SetActive(false);
+            JSingleton<FtWindowManager>.Instance.isBlockPause = false;
 
             initDefaultSetting();
             var stageInfo = FtDataInfoManager.GetStageInfo(FtDataCenter.Instance.CurrentStage.StageIndex, FtDataCenter.Instance.CurrentStage.SubStageIndex);

@@ -36,13 +36,13 @@ namespace Zensator.DreamTower
             int sellCost = userInput.Selection.SelectDefender.DataInfo_Defender.CostSell; //현재 디펜더 판매 비용
             FtDataInfo_Defender upgradeTowerData = FtDataInfoManager.FindDefender(userInput.Selection.SelectDefender.DataInfo_Defender.UpgradeGuid);
 
-            // If the defender has no upgrade, both cost texts keep their old values.
+            CellCostText.text = string.Format("{0}", sellCost); //UI 비용 표시 (판매비용)           
+            // If the defender has no upgrade, the upgrade cost text keeps its old value.
             if(null==upgradeTowerData)
             {
                 return;
             }
             UpgradeCostText.text = string.Format("{0}",upgradeTowerData.CostBuy); //UI 비용 표시 (구매비용)
-            CellCostText.text = string.Format("{0}", sellCost); //UI 비용 표시 (판매비용)           
         }
 
         

@@ -94,7 +94,9 @@ namespace DreamTower.Tests
             Play("touch 540 585", "click Btn_Upgrade", "wait 0.5", "touch 540 585", "click Btn_Upgrade", "wait 0.5");
             var top = Point(1).MyDefender;
             Assert.Equal((3, 30), (top.DataInfo_Defender.Level, Stage.Gold));
-            Play("touch 540 585", "click Btn_Upgrade");
+            Play("touch 540 585");
+            Assert.Equal(top.DataInfo_Defender.CostSell.ToString(), Windows.UpgradeMenu.CellCostText.text);
+            Play("click Btn_Upgrade");
             Assert.Contains("타워가 최대 레벨입니다!", Notices());
             Assert.Equal((top, 30), (Point(1).MyDefender, Stage.Gold));
             Assert.Single(Scene.StageActor.Defenders);

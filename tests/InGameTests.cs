@@ -214,15 +214,44 @@ namespace DreamTower.Tests
             Assert.True(Vector3.Distance(at, b.Position) > 2, "not walking");
         }
 
-        [Theory]
-        [InlineData(1, 2, "Boss_Sturn")]
-        [InlineData(1, 3, "Boss_RandomChange")]
-        public void BossSkillMovesTheTowerToAnotherPoint(int stage, int sub, string boss) => BossCasts(stage, sub, boss, (b, tower) =>
+        static void Moved(FtAttacker b, FtDefender tower)
         {
             var to = tower.DefenderState.MyPoint;
             Assert.True(tower && to != Point(3) && to.MyDefender == tower && Point(3).MyDefender == null);
             Assert.Equal(to.transform.position.ToString(), tower.transform.position.ToString());
-        });
+        }
+
+        [Fact]
+        public void BossSkillMovesTheTowerToAnotherPoint() => BossCasts(1, 2, "Boss_Sturn", Moved);
+
+        static bool Blocked => Windows.InGameTowerBlockImage.activeSelf;
+
+        // The change boss's block image takes only the map's touches and goes with its skill: with a finished swap,
+        // with a stage that cuts the skill short (the next stage's map answers) and with a skill that finds no tower.
+        [Fact]
+        public void BossChangeMovesTheTowerWhileTheBlockImageTakesOnlyMapTouches()
+        {
+            BossCasts(1, 3, "Boss_RandomChange", (b, tower) =>
+            {
+                Moved(b, tower);
+                Assert.False(Blocked);
+            });
+            Assert.True(Until(() => Blocked, 2));
+            Assert.Contains("over UI: InGameTowerBlockImage", Play("touch 420 255"));
+            Assert.Contains("clicked Top_Pause", Play("click Top_Pause"));
+            Assert.False(Blocked);
+            Play("click Pause_Continue");
+            Assert.True(Blocked);
+            FtDestination.Instance.HeartCount = 0;
+            Assert.Contains("clicked Result_Lobby", Play("wait 3", "click Result_Lobby", "wait 4"));
+            Play("click Lobby_Stage", "wait 1", "click Stage4", "wait 1", "click Sub2", "wait 12", "click Help_Close", "wait 1", "touch 1080 225");
+            Assert.True(On("Window_ConstructMenu"));
+            Assert.True(Until(() => Blocked, 150));
+            Assert.True(Until(() => !Blocked, 2));
+            Assert.Empty(Scene.StageActor.Defenders);
+            Play("touch 1080 225");
+            Assert.True(On("Window_ConstructMenu"));
+        }
 
         [Fact]
         public void BossSkillDeletesATower() => BossCasts(2, 2, "Boss_RandomDelete", (b, tower) =>
@@ -279,6 +308,7 @@ namespace DreamTower.Tests
             Play("wait 2");
             Assert.True(On("Pause") && FtDataCenter.Instance.Pause && Time.timeScale == 0);
             Assert.Equal(timer, Game.Text("Text_Timer"));
+            Assert.Contains("cannot click Top_Help: covered by", Play("click Top_Help"));
             Assert.Contains("[Sound] muted", Play("click Pause_Mute"));
             Assert.Equal("MuteOff", Game.Find("MuteIcon").GetComponent<Image>().sprite.name);
             Assert.Contains("[Sound] on", Play("click Pause_Mute"));
