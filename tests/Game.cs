@@ -24,6 +24,10 @@ namespace DreamTower.Tests
 
         // Logs in as a guest and enters a stage (buttons StageN, SubN) with clicks; ends with the help popup open.
         public static string EnterStage(int stage, int sub) => Start() + Play("wait 2", "click Btn_Guest", "wait 1", "click Guest_LogIn",
-            "wait 4", "click Lobby_Stage", "wait 1", "click Stage" + stage, "wait 1", "click Sub" + sub, "wait 12");
+            "wait 4") + EnterFromLobby(stage, sub);
+
+        // From the lobby's main page into a stage; ends with the help popup open.
+        public static string EnterFromLobby(int stage, int sub) =>
+            Play("click Lobby_Stage", "wait 1", "click Stage" + stage, "wait 1", "click Sub" + sub, "wait 12");
     }
 }

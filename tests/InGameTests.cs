@@ -244,7 +244,8 @@ namespace DreamTower.Tests
             Assert.True(Blocked);
             FtDestination.Instance.HeartCount = 0;
             Assert.Contains("clicked Result_Lobby", Play("wait 3", "click Result_Lobby", "wait 4"));
-            Play("click Lobby_Stage", "wait 1", "click Stage4", "wait 1", "click Sub2", "wait 12", "click Help_Close", "wait 1", "touch 1080 225");
+            Game.EnterFromLobby(4, 2);
+            Play("click Help_Close", "wait 1", "touch 1080 225");
             Assert.True(On("Window_ConstructMenu"));
             Assert.True(Until(() => Blocked, 150));
             Assert.True(Until(() => !Blocked, 2));
