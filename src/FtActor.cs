@@ -312,8 +312,8 @@ namespace Zensator.DreamTower
 			buff.transform.localScale = Vector3.one;
 			buff.Init(abnormalInfo, this);
 
-			// A new effect is added unless the first matching existing one is at a higher level,
-			// or at the same level with at most 5% of its life left.
+			// A new effect is added only when the first active one of its type is at a lower level,
+			// which then expires; otherwise the new one is destroyed.
 			bool addAbnomral = true;
 			int removeIndex = -1;
 			// Only the first buff that matches is considered, because of the break.
@@ -321,7 +321,7 @@ namespace Zensator.DreamTower
 			{
 				// 같은 타입의 도트 이상 현상이 있을 경우
 				if (buffer._abnormalType == abnormalInfo.AbnormalType
-					|| buffer.gameObject.activeSelf)
+					&& buffer.gameObject.activeSelf)
 				{
 					if (buffer._abnormalLevel < abnormalInfo.AbnormalLevel)
 					{
@@ -331,7 +331,7 @@ namespace Zensator.DreamTower
 					else if (buffer._abnormalLevel == abnormalInfo.AbnormalLevel && 0.05f < buffer.LivePercent)
 					{
 						buff.Destroy();
-						addAbnomral = true;
+						addAbnomral = false;
 					}
 					else
 					{
@@ -455,7 +455,7 @@ namespace Zensator.DreamTower
 				return Position;
 			}
 
-			Vector3 centerpos = Vector3.zero;
+			Vector3 centerpos = Position;
 			// Matches on the exact type name, so subclasses of these colliders are not recognised.
 			string colliderType = _myCollider.GetType().ToString();
 			if (colliderType == "UnityEngine.BoxCollider")
@@ -470,7 +470,7 @@ namespace Zensator.DreamTower
 				Vector3 offset = new Vector3(sphere.center.x * this.transform.localScale.x, sphere.center.y * this.transform.localScale.y, sphere.center.z * this.transform.localScale.z);
 				centerpos = Position + offset;
 			}
-			// Any other collider type returns the world origin, not Position.
+			// Any other collider type returns Position.
 			return centerpos;
 		}
 	}

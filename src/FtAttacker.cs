@@ -296,9 +296,9 @@ namespace Zensator.DreamTower
 
             var projectileEffect = skillData.ProjectileName;
             var newEffect = FtPrefabManager.Instance.NewEffect<FtBulletBase>(projectileEffect);
-            var startPositon = targetCastle.Position;
+            var startPositon = GetObjectCenterPosition();
             var targetPosition = targetCastle.GetObjectCenterPosition();
-            newEffect.Initialize(this, targetCastle, startPositon, targetPosition, InGame.EffectRoot, null);
+            newEffect.Initialize(this, targetCastle, targetPosition, startPositon, InGame.EffectRoot, null);
 
         }
 

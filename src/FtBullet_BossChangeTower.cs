@@ -186,7 +186,7 @@ namespace Zensator.DreamTower
             }
 
             // Each target gets a distinct point other than its own. The pick is capped at 1000
-            // tries, so ChangePoints can end up shorter than ChangeTargets.
+            // tries; a target that finds none keeps its own point, so ChangePoints pairs with ChangeTargets.
             var _targetPois = new List<int>();
             foreach (FtDefender target in this.ChangeTargets)
             {
@@ -208,10 +208,10 @@ namespace Zensator.DreamTower
                         findLoop = false;
                         _targetPois.Add(randIndex);
                     }
-
-                    if (miningCount > 1000)
+                    else if (miningCount > 1000)
                     {
                         findLoop = false;
+                        _targetPois.Add(nowPointInx);
                     }
 
                 } while (findLoop);
@@ -247,9 +247,10 @@ namespace Zensator.DreamTower
                     FtPrefabManager.Instance.NewEffect(SubEffect.TargetChangeEffectName, target.Position, Quaternion.identity, InGame.EffectRoot);
                     target.transform.localPosition = changePoint.Position;
 
-                    // The tower leaves its old point before it registers at the new one. Otherwise
-                    // a point that both loses and gains a tower would end up empty.
-                    target.DefenderState.MyPoint.UnRegisterDefender();
+                    // The tower leaves its old point before it registers at the new one, unless a tower
+                    // moved earlier in this loop already stands there.
+                    if (target.DefenderState.MyPoint.MyDefender == target)
+                        target.DefenderState.MyPoint.UnRegisterDefender();
                     target.DefenderState.MyPoint = changePoint;
                     changePoint.RegisterDefender(target);
 

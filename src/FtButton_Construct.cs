@@ -237,12 +237,6 @@ namespace Zensator.DreamTower
             Base.PressImage?.gameObject.SetActive(false);
             Base.PressTextImage?.gameObject.SetActive(false);
             Base.TextPress?.gameObject.SetActive(false);
-
-            //사운드
-            if (!string.IsNullOrEmpty(ClickSoundName))
-            {
-                JSoundManager.Instance.PlayEffectSync(ClickSoundName, 1f, 0);
-            }
         }
 
         public virtual void OnEvent_PointerDown(PointerEventData data)
@@ -262,6 +256,12 @@ namespace Zensator.DreamTower
             Base.PressImage?.gameObject.SetActive(true);
             Base.PressTextImage?.gameObject.SetActive(true);
             Base.TextPress?.gameObject.SetActive(true);
+
+            //사운드
+            if (!string.IsNullOrEmpty(ClickSoundName))
+            {
+                JSoundManager.Instance.PlayEffectSync(ClickSoundName, 1f, 0);
+            }
         }
 
         /// <summary>

@@ -203,9 +203,9 @@ namespace Zensator.DreamTower
             Base.TextPress?.gameObject.SetActive(false);
 
             //Sound
-            if (!string.IsNullOrEmpty(ClickSoundName))
+            if (!string.IsNullOrEmpty(HoverSoundName))
             {
-                JSoundManager.Instance.PlayEffectSync(ClickSoundName, 1f, 0);
+                JSoundManager.Instance.PlayEffectSync(HoverSoundName, 1f, 0);
             }
         }
 
@@ -223,12 +223,6 @@ namespace Zensator.DreamTower
             Base.PressImage?.gameObject.SetActive(false);
             Base.PressTextImage?.gameObject.SetActive(false);
             Base.TextPress?.gameObject.SetActive(false);
-
-            //사운드
-            if (!string.IsNullOrEmpty(ClickSoundName))
-            {
-                JSoundManager.Instance.PlayEffectSync(ClickSoundName, 1f, 0);
-            }
         }
 
         public virtual void OnEvent_PointerDown(PointerEventData data)
@@ -244,6 +238,12 @@ namespace Zensator.DreamTower
             Base.PressImage?.gameObject.SetActive(true);
             Base.PressTextImage?.gameObject.SetActive(true);
             Base.TextPress?.gameObject.SetActive(true);
+
+            //사운드
+            if (!string.IsNullOrEmpty(ClickSoundName))
+            {
+                JSoundManager.Instance.PlayEffectSync(ClickSoundName, 1f, 0);
+            }
         }
 
         /// <summary>

@@ -153,6 +153,7 @@ namespace Zensator.DreamTower
                     break;
                 case eButtonType.OX:
                     {
+                        Icon.ButtonText?.gameObject.SetActive(false);
                         // Only the exact strings "O" and "X" show a symbol. Any other OX value
                         // leaves the symbol images in their previous state.
                         if (strData == "O")

@@ -227,12 +227,6 @@ namespace Zensator.DreamTower
             Base.PressImage?.gameObject.SetActive(false);
             Base.PressTextImage?.gameObject.SetActive(false);
             Base.TextPress?.gameObject.SetActive(false);
-
-            // The sound played when the pointer leaves is ClickSoundName, not HoverSoundName.
-            if (string.IsNullOrEmpty(ClickSoundName) == false)
-            {
-                JSoundManager.Instance.PlayEffectSync(ClickSoundName, 1f, 0);
-            }
         }
         
 
@@ -250,6 +244,11 @@ namespace Zensator.DreamTower
             Base.PressImage?.gameObject.SetActive(true);
             Base.PressTextImage?.gameObject.SetActive(true);
             Base.TextPress?.gameObject.SetActive(true);
+
+            if (string.IsNullOrEmpty(ClickSoundName) == false)
+            {
+                JSoundManager.Instance.PlayEffectSync(ClickSoundName, 1f, 0);
+            }
         }
 
         /// <summary>

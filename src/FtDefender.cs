@@ -34,7 +34,7 @@ namespace Zensator.DreamTower
             /// and max 15, damage is 10 to 14 times AttackDamageMul.
             /// </summary>
             public float AttackPower => Random.Range(minDamage, maxDamage) * AttackDamageMul;
-            public string ProjecTileName => SkillData.ProjectileName;
+            public string ProjecTileName => SkillData?.ProjectileName;
             public Vector3 SkillLocalStartPos;
 
             public void InitAttackData(FtDataInfo_Defender di)

@@ -142,14 +142,12 @@ namespace Zensator.DreamTower
 			}
 			else
 			{
-				// Falls back from MovementColor to DefaultColor over another 0.08 s. IsUpdateColor
-				// is never cleared here, so after it ends the text is held at the default colour
-				// every frame.
+				// Falls back from MovementColor to DefaultColor over another 0.08 s, then ends.
 				DColor.CurrentColor = DColor.MovementColor - JUtil.GetEaseCurveValue(DColor.curveType, DColor.TimeRate) * delta;
 				if (1.0f <= DColor.TimeRate)
 				{
 					DColor.CurrentColor = DColor.DefaultColor;
-					IsUpdateSize = false;       // 사이즈가 없으면 여기서 종료
+					IsUpdateColor = false;      // 색상은 여기서 종료
 				}
 			}
 

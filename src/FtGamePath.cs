@@ -34,7 +34,7 @@ namespace Zensator.DreamTower
 				{
 					StartPoint = Path.GetPosition(i);
 				}
-				else if (Path.positionCount - 2 == i)
+				if (Path.positionCount - 2 == i)
 				{
 					MoveEndPoint = Path.GetPosition(i);
 				}

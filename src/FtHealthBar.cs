@@ -62,8 +62,7 @@ namespace Zensator.DreamTower
         {
             Setting.Parent = parent;
 
-            // Init adds this offset to the world position before projection, while updatePosition
-            // adds it to the screen point afterwards. The two give different placements.
+            // A world-space offset, added to the actor's position before projection.
             Data.OffsetPos = target.HudSetting.HealthBarOffset;
             Data.TargetActor = target;
 
@@ -92,7 +91,7 @@ namespace Zensator.DreamTower
         {
             // screenPoint to canvas pos
             Vector3 worldPoint;
-            Vector3 screenPoint = FtHudManager.Instance.MainCamera.WorldToScreenPoint(Data.TargetActor.Position) + Data.OffsetPos;
+            Vector3 screenPoint = FtHudManager.Instance.MainCamera.WorldToScreenPoint(Data.TargetActor.Position + Data.OffsetPos);
 
             RectTransformUtility.ScreenPointToWorldPointInRectangle(FtHudManager.Instance.MainCanvas.GetComponent<RectTransform>(), screenPoint, 
                                        FtHudManager.Instance.MainCamera,

@@ -92,8 +92,7 @@ namespace Zensator.DreamTower
             FtNoticeFont damageFont = hpGo.GetComponent<FtNoticeFont>();
             int fontSize = 10;
 
-            // Only four arguments are passed here, so fontSize fills the fifth position and the
-            // font size falls back to the callee's default.
+            // The TowerLevel overload takes fontSize as the font size; the badge lives as long as its target.
             damageFont.Init(FtNoticeFont.eNoticeFontType.TowerLevel, Setting.HudRoot, target, noticeValue.ToString(), fontSize);
         }
     }

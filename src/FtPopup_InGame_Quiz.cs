@@ -272,8 +272,7 @@ namespace Zensator.DreamTower
                 bool duplication;
                 // Once every question has been shown, the history is cut down to only the last
                 // question shown. The pool can then repeat, but never the same question twice in a
-                // row. With a pool of 1 this removes nothing, so every later draw is a duplicate
-                // and the loop runs out.
+                // row, except for a pool of 1, whose history is emptied.
                 if (Data.QuestLst.Count == Data.PrevQuestLst.Count)
                 {
                     // This indexes the last element, so PrevQuestLst must not be empty here. That
@@ -281,7 +280,7 @@ namespace Zensator.DreamTower
                     var lastData = Data.PrevQuestLst[Data.PrevQuestLst.Count - 1];
                     // Compares by Key rather than by reference, so two table entries with the same
                     // Key count as the same question.
-                    Data.PrevQuestLst.RemoveAll(d => d.Key != lastData.Key);
+                    Data.PrevQuestLst.RemoveAll(d => d.Key != lastData.Key || 1 == Data.QuestLst.Count);
                     Data.PrevQuestLst.TrimExcess();
                 }
 

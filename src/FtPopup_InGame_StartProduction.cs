@@ -223,12 +223,11 @@ namespace Zensator.DreamTower
 
                 Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - remainTime) );
 
-                // This compares against the elapsed timer, not the displayed remaining seconds, so
-                // the sound follows changes in elapsed whole seconds.
-                if (prevTime != (int) remainTime)
+                // The sound follows changes in the displayed remaining seconds.
+                if (prevTime != (int)(maxTime - remainTime))
                 {
                     JSoundManager.Instance.PlayEffectSync("InGame_Count");
-                    prevTime = (int) remainTime;
+                    prevTime = (int)(maxTime - remainTime);
                 }
 
                 // Three seconds into the wave timer, the timer shrinks to half scale over
@@ -244,7 +243,7 @@ namespace Zensator.DreamTower
 
                     Icon.Background.DOAnchorPos( Production.EndPos_Background, Production.TimerMoveTime ).SetEase( Ease.InOutExpo );
 
-                    StartCoroutine( checkInnerAnimation_Comment2( (int) remainTime ) );
+                    StartCoroutine( checkInnerAnimation_Comment2( (int)(maxTime - remainTime) ) );
 
                     yield break;
                 }
@@ -280,7 +279,7 @@ namespace Zensator.DreamTower
                     Production.CheckCommnet2 = false;
                     Production.CheckEndAnimation = true;
 
-                    Icon.Text_Timer.text = string.Format( "{0}초", (int)(remainTime) );
+                    Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - remainTime) );
                     Icon.Text_Timer.color = Production.TimerTextWarnningColor;
 
                     RectTransform rt = Icon.Timer.gameObject.GetComponent<RectTransform>();

@@ -216,17 +216,17 @@ namespace Zensator.DreamTower
                 .SetDelay(0.5f)
                 .OnComplete(() =>
                 {
-                    img.gameObject.SetActive(true);
+                    img.gameObject.SetActive(false);
                 });
         }
 
         /// <summary>
-        /// Kills only tweens whose target is this component; the icon tweens target their
-        /// RectTransforms.
+        /// Kills the icon tweens, which target the icons' RectTransforms.
         /// </summary>
         public void DoTweenKillProduction()
         {
-            DOTween.Kill(this, false);
+            foreach (var icon in new[] { Icon.Exit, Icon.Pause, Icon.CutScene, Icon.Monster, Icon.Score, Icon.Heart, Icon.Wave, Icon.Gold })
+                DOTween.Kill(icon, false);
         }
 
 

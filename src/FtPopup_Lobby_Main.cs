@@ -95,8 +95,9 @@ namespace Zensator.DreamTower {
 
         // #####Done!! 팝업 종료
         public void EndSetUp() {
-            // Resets to full size first so the close always shrinks from the open state, even if
-            // an open was interrupted.
+            // Stops an open still running and resets to full size, so the close always shrinks
+            // from the open state.
+            Background.DOKill();
             canvasGroup = this.Background.GetComponent<CanvasGroup>();
             canvasGroup.blocksRaycasts = false;
             Background.sizeDelta = BgOrizineSize;

@@ -295,9 +295,8 @@ namespace Zensator.DreamTower {
             DOTween.timeScale = 1f;
             RootPrefabs.ObjectRoot.GetComponentsInChildren<ParticleSystem>()
                 .ForEach(p => {
-                    // Play also starts particle systems that were stopped rather than paused
-                    // before the pause.
-                    p.Play();
+                    // Only systems the pause held are played again; stopped ones stay stopped.
+                    if (!p.isStopped) p.Play(false);
                 });
             
             RootPrefabs.ObjectRoot.GetComponentsInChildren<FtActor>()

@@ -71,10 +71,9 @@ namespace Zensator.DreamTower
 
 		public IEnumerable<FtActor> SearchActors(Vector3 center, float range, eActorType actorType, Vector3 dir, float angle)
 		{
-			float angleOffset = Vector3.Angle(center, center + dir);
 			float angleScale = angle * 0.5f;
 
-			return SearchActors(center, range, actorType).Where(a => Mathf.DeltaAngle(angleOffset, Vector3.Angle(center, a.Position)) < angleScale);
+			return SearchActors(center, range, actorType).Where(a => Vector3.Angle(dir, a.Position - center) < angleScale);
 		}
 
 		public void AddActor(FtActor actor)

@@ -70,7 +70,7 @@ namespace Zensator.DreamTower
         {
             get
             {
-                return _constructPoint.ToList().FindAll(d => d.MyDefender != null);
+                return _constructPoint.ToList().FindAll(d => d.MyDefender == null);
             }
         }
 

@@ -147,8 +147,9 @@ namespace Zensator.DreamTower
 			WState.UpdateWaveStartTimer = true;
 			WState.UpdateWaveCreateTimer = false;
 			WState.NextAttackerIndex = 0;
+			WState.UpdateWave = false;
 			WTimer.NextAttackerTimer = WSetting.NextAttackerCreateTime;
-			// Unlike currentWaveInit, this does not clear UpdateWave or refresh the kill counters.
+			// Unlike currentWaveInit, this does not refresh the kill counters.
 			WTimer.NextWaveTimer = 0.0f;
 		}
 

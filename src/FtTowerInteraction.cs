@@ -198,9 +198,7 @@ namespace Zensator.DreamTower
 				if (rate >= 1.0f)
 				{
 					rate = 1.0f;
-					// This resets to 1.0 rather than ActiveAnimationTime; the two agree only while
-					// ActiveAnimationTime is 1.
-					CurAnimationTime = 1.0f;
+					CurAnimationTime = ActiveAnimationTime;
 					_updateActiveDown = true;
 					_updateActiveUp = false;
 				}

@@ -151,9 +151,12 @@ namespace Zensator.DreamTower
             // Kills tweens whose target is this window; the ribbon and star tweens below target
             // their transforms.
             DOTween.Kill(this);
-            // Ribbons start at zero x and y scale with z kept at 1, so they pop open from nothing.
+            // Ribbons and stars start at zero x and y scale with z kept at 1, so they pop open from nothing.
             Mapping.Success_RibbonL.localScale = new Vector3(0, 0, 1);
             Mapping.Success_RibbonR.localScale = new Vector3(0, 0, 1);
+            Mapping.Success_StarL.localScale = new Vector3(0, 0, 1);
+            Mapping.Success_StarR.localScale = new Vector3(0, 0, 1);
+            Mapping.Success_StarM.localScale = new Vector3(0, 0, 1);
             // The star count comes from the stage's correct and incorrect counts; the record is
             // only checked for signed-in players, never guests.
             int resultStar = StarDataManager.CheckStarCount(FtDataCenter.Instance.CurrentStage.QuestCollectCount, FtDataCenter.Instance.CurrentStage.QuestInCollectCount);

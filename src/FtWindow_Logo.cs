@@ -78,14 +78,14 @@ namespace Zensator.DreamTower {
 
         /// <summary>
         /// Every time the window is enabled, the opening blur restarts and any popup blur is
-        /// cancelled. FirstBlurTimer is not reset here, so on a second enable the timer may already
-        /// be past FirstBlurTime and the opening blur ends on the first frame.
+        /// cancelled.
         /// </summary>
         public override void OnEnable() {
             base.OnEnable();
 
             WindowInit();
             Setting.IsFirstBlur = true;
+            Setting.FirstBlurTimer = 0;
             Setting.IsPopupBlur = false;
         }
 
@@ -186,9 +186,7 @@ namespace Zensator.DreamTower {
         }
 
         /// <summary>
-        /// Shares PopupBlurTimer between the on and off directions. The Start methods do not reset
-        /// it, so a second popup blur sees the ratio already past 1 and finishes on its first
-        /// frame.
+        /// Shares PopupBlurTimer between the on and off directions; each Start method resets it.
         /// </summary>
         private void UpdatePopupBlur() {
             if (Setting.IsPopupBlur == false) return;
@@ -222,6 +220,7 @@ namespace Zensator.DreamTower {
         /// </summary>
         public void StartOnPopUpBlur() {
             Setting.IsPopupBlur = true;
+            Setting.PopupBlurTimer = 0;
             Setting.IsFirstBlur = false;
 
             Setting.OnPopupBlur = true;
@@ -229,6 +228,7 @@ namespace Zensator.DreamTower {
         }
         public void StartOffPopUpBlur() {
             Setting.IsPopupBlur = true;
+            Setting.PopupBlurTimer = 0;
             Setting.IsFirstBlur = false;
 
             Setting.OnPopupBlur = false;
@@ -269,8 +269,7 @@ namespace Zensator.DreamTower {
             this.GuestLogInPage.StartSetUp();
         }
         public void TempGuestLogInClose() {
-            this.GuestLogInPage.gameObject.SetActive(true);
-            this.GuestLogInPage.StartSetUp();
+            this.GuestLogInPage.Temp_EndSetUp();
         }
         #endregion
     }

@@ -131,9 +131,8 @@ namespace Zensator.DreamTower
                 9999.ToString());
 
             Dic_Rank.Clear();
-            // Rows are numbered from 0, so the row numbered 0 also falls into the non-trophy
-            // branch.
-            for (int i = 0; i < 200; i++)
+            // Rows are numbered from 1, so the first three get the trophies.
+            for (int i = 1; i <= 200; i++)
             {
                 FtLstItem_Rank item = Instantiate(LstItem, Content);
                 // The player's own row takes the index that equals MyRank. Every other row gets
