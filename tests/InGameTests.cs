@@ -79,6 +79,10 @@ namespace DreamTower.Tests
             Play("click Help_Close", "wait 3");
             Assert.False(On("Help") || FtDataCenter.Instance.Pause);
             Assert.NotEqual(timer, Game.Text("Text_Timer"));
+            // Under ten seconds left the timer comes back in the warning colour, still counting down.
+            var wave = Scene.StageWave;
+            Assert.True(Until(() => Windows.InGame.Popup.StartProduction.Production.CheckEndAnimation, 15));
+            Assert.Equal((int)(wave.WSetting.NextWaveStartTime - wave.WTimer.NextWaveTimer) + "초", Game.Text("Text_Timer"));
         }
 
         [Fact]
@@ -189,6 +193,7 @@ namespace DreamTower.Tests
             Assert.All(seen, a => Assert.True(a.Hp <= 0));
             Play("wait 2");
             Assert.All(seen, a => Assert.False(a));
+            Assert.False(Game.Find("Tx_Score").GetComponent<FtDynamicText>().IsUpdateColor);
             Assert.Equal((1, "2", "4", "30", "5"), (wave.CurrentWaveIndex, Game.Text("Tx_Wave"), Game.Text("Tx_MaxKill"), Game.Text("Tx_Score"), Game.Text("Tx_Heart")));
             Assert.False(On("Window_GameResult"));
         }
@@ -252,6 +257,21 @@ namespace DreamTower.Tests
             Assert.Empty(Scene.StageActor.Defenders);
             Play("touch 1080 225");
             Assert.True(On("Window_ConstructMenu"));
+        }
+
+        // With two towers the first one moved may land on the other's point before the other leaves it.
+        [Fact]
+        public void BossChangeKeepsEachOfTwoTowersOnItsOwnPoint()
+        {
+            Enter(1, 3);
+            Build("540 585");
+            Answer(true);
+            Build("840 495");
+            var towers = Scene.StageActor.Defenders.ToList();
+            Assert.Equal(2, towers.Count);
+            Assert.True(Until(() => Blocked, 150) && Until(() => !Blocked, 3));
+            Assert.All(towers, t => Assert.Same(t, t.DefenderState.MyPoint.MyDefender));
+            Assert.Equal(2, Scene.StageGameMap.GetConstructPoints.Count(p => p.MyDefender != null));
         }
 
         [Fact]
