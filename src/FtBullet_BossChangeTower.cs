@@ -130,7 +130,7 @@ namespace Zensator.DreamTower
             }
             else
             {
-                int miningCount = 0;
+                int tryCount = 0;
                 bool findLoop = true;
                 var tempList = new List<FtDefender>();
 
@@ -148,8 +148,8 @@ namespace Zensator.DreamTower
                         ChangeTargets = tempList;
                     }
 
-                    miningCount++;
-                    if (miningCount > 1000)
+                    tryCount++;
+                    if (tryCount > 1000)
                     {
                         findLoop = false;
                     }
@@ -190,7 +190,7 @@ namespace Zensator.DreamTower
             var _targetPois = new List<int>();
             foreach (FtDefender target in this.ChangeTargets)
             {
-                int miningCount = 0;
+                int tryCount = 0;
                 var _targetPoi = target.DefenderState.MyPoint;
 
                 int nowPointInx = _changeablePoints.FindIndex(p => p == _targetPoi);
@@ -199,7 +199,7 @@ namespace Zensator.DreamTower
 
                 do
                 {
-                    miningCount++;
+                    tryCount++;
 
                     int randIndex = JUtil.RandomRange(0, _changeablePoints.Count);
 
@@ -208,7 +208,7 @@ namespace Zensator.DreamTower
                         findLoop = false;
                         _targetPois.Add(randIndex);
                     }
-                    else if (miningCount > 1000)
+                    else if (tryCount > 1000)
                     {
                         findLoop = false;
                         _targetPois.Add(nowPointInx);

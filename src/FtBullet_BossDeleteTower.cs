@@ -61,31 +61,31 @@ namespace Zensator.DreamTower
         /// </summary>
         protected bool CheckDie()
         {
-            bool isLive = true;
+            bool isFinished = true;
             foreach (var ps in pss)
             {
                 if (ps.isPlaying)
                 {
-                    isLive = false;
+                    isFinished = false;
                     break;
                 }
             }
 
-            return isLive;
+            return isFinished;
         }
 
         // 타겟이 되는 타워 이펙트 생성
         protected void emittedTargetPointEffect()
         {
-            var targetInfo = findTargetTower();
+            var targetTower = findTargetTower();
 
-            if (null == targetInfo)
+            if (null == targetTower)
                 return;
 
-            Vector3 effectPos = targetInfo.DefenderState.MyPoint.Position;
+            Vector3 effectPos = targetTower.DefenderState.MyPoint.Position;
             // The effect is placed at the tower's build point and owns the deletion.
             var effect = FtPrefabManager.Instance.NewEffect<FtBullet_BossDeleteTowerHit>(this.Data.SkillData.HitEffectName, effectPos, Quaternion.identity, InGame.EffectRoot);
-            effect.Initialize(targetInfo);
+            effect.Initialize(targetTower);
         }
 
         protected FtDefender findTargetTower()

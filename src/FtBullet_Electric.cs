@@ -61,11 +61,11 @@ namespace Zensator.DreamTower
             List<FtActor> actors = new List<FtActor>();
 
             var attackers = FtScene_InGame.Instance.StageActor.Attackers.ToList().FindAll(d => {
-                float maxDistance = Vector3.Distance(this.transform.position, d.Position);
+                float distance = Vector3.Distance(this.transform.position, d.Position);
 
                 // Any attacker within 1000 units that is not the current target counts, as well as
                 // anything inside the area. So the search reaches almost the whole map.
-                if(maxDistance <= Data.AttackEffectArea + Data.MySphereCollier.radius || (maxDistance < 1000 && d != this.State.AttackTarget))
+                if(distance <= Data.AttackEffectArea + Data.MySphereCollier.radius || (distance < 1000 && d != this.State.AttackTarget))
                 {
                     return true;
                 }
@@ -81,26 +81,26 @@ namespace Zensator.DreamTower
 
             bool findIndexLoop = true;
 
-            List<int> duplicateInx = new List<int>();
+            List<int> pickedIndexes = new List<int>();
             do
             {
                 int randomIndex = JUtil.RandomRange(0, attackers.Count);
 
-                if (!duplicateInx.Contains(randomIndex))
+                if (!pickedIndexes.Contains(randomIndex))
                 {
-                    duplicateInx.Add(randomIndex);
+                    pickedIndexes.Add(randomIndex);
                 }
 
                 // This picks distinct indexes until 3 are chosen or every candidate is used. With
                 // one candidate, the loop ends after its first draw.
-                if(duplicateInx.Count == attackers.Count || duplicateInx.Count == 3)
+                if(pickedIndexes.Count == attackers.Count || pickedIndexes.Count == 3)
                 {
                     findIndexLoop = false;
                 }
                 
             } while (findIndexLoop);
 
-            foreach(var findIndex in duplicateInx)
+            foreach(var findIndex in pickedIndexes)
             {
                 actors.Add(attackers[findIndex]);
             }

@@ -47,11 +47,11 @@ namespace Zensator.DreamTower
             float curveTime = (Data.CurTime / Data.LifeTime);
             float upCurveValue = JUtil.GetEaseCurveValue(eEaseCurveType.EaseOutCirc, curveTime, 1f, 0f);
             float alphaCurveInverseValue = JUtil.GetEaseCurveInverseValue(eEaseCurveType.EaseInOutCirc, curveTime, 1f, 0f);
-            float _0curveInverseValue2 = JUtil.GetEaseCurveInverseValue(eEaseCurveType.EaseInOutElastic, curveTime, 1f, 0f);
+            float scaleCurveInverseValue = JUtil.GetEaseCurveInverseValue(eEaseCurveType.EaseInOutElastic, curveTime, 1f, 0f);
 
             Setting.MyRt.anchoredPosition = Data.Ori_AchorPos + (upCurveValue * Data.MaxHeight);
             Setting.CanvasGr.alpha = alphaCurveInverseValue;
-            Setting.MyRt.localScale = Vector3.one * _0curveInverseValue2;
+            Setting.MyRt.localScale = Vector3.one * scaleCurveInverseValue;
 
             // The time advances after drawing, so the first frame shows the start state at t=0.
             Data.CurTime += Time.deltaTime;

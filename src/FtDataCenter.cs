@@ -89,19 +89,19 @@ namespace Zensator.DreamTower
         /// </summary>
         public void AddWrongQuest(FtDataInfo_QuestTable data)
         {
-            var check = true;
+            var isNewQuest = true;
             CurrentStage.WrongQuestLst.ForEach((FtDataInfo_QuestTable d) =>
             {
                 if(d.Key == data.Key)
                 {
-                    check = false;
+                    isNewQuest = false;
                     // This return leaves only the lambda for the current item; the scan still
                     // visits every entry.
                     return;
                 }
             });
 
-            if (check)
+            if (isNewQuest)
             {
                 CurrentStage.WrongQuestLst.Add(data);
             }

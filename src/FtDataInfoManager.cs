@@ -75,9 +75,9 @@ namespace Zensator.DreamTower
                 case eDataInfoType.QuestTable:
                     foreach (var data in datas)
                     {
-                        var stage_data = (FtDataInfo_QuestTable)data.Value;
-                        stage_data.DataVerification();
-                        if (!stage_data.QuestDataValidity)
+                        var quest_data = (FtDataInfo_QuestTable)data.Value;
+                        quest_data.DataVerification();
+                        if (!quest_data.QuestDataValidity)
                         {
                             delIndexer.Add(data.Key);
                         }

@@ -46,20 +46,20 @@ namespace Zensator.DreamTower
         {
             // Damage numbers use the NoticeFont prefab and need an FtNoticeFont component on its
             // root. A missing component throws here.
-            GameObject hpGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
-            FtNoticeFont damageFont = hpGo.GetComponent<FtNoticeFont>();
+            GameObject fontGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
+            FtNoticeFont damageFont = fontGo.GetComponent<FtNoticeFont>();
             // Damage numbers are given 0.5 seconds of lifetime and size 30.
             damageFont.Init(FtNoticeFont.eNoticeFontType.DamageFont, Setting.HudRoot, target, damage.ToString(), 0.5f, 30);
         }
 
         public void CreateScoreFont(FtActor target, string noticeValue)
         {
-            GameObject hpGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
-            FtNoticeFont damageFont = hpGo.GetComponent<FtNoticeFont>();
+            GameObject fontGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
+            FtNoticeFont noticeFont = fontGo.GetComponent<FtNoticeFont>();
             int fontSize = 40;
             float lifeTime = 1f;
 
-            damageFont.Init(FtNoticeFont.eNoticeFontType.Score, Setting.HudRoot, target, noticeValue.ToString(), lifeTime, fontSize);
+            noticeFont.Init(FtNoticeFont.eNoticeFontType.Score, Setting.HudRoot, target, noticeValue.ToString(), lifeTime, fontSize);
         }
 
         /// <summary>
@@ -68,32 +68,32 @@ namespace Zensator.DreamTower
         /// </summary>
         public void CreateGoldFont(Vector3 selectPoint, string noticeValue)
         {
-            GameObject hpGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
-            FtNoticeFont damageFont = hpGo.GetComponent<FtNoticeFont>();
+            GameObject fontGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
+            FtNoticeFont noticeFont = fontGo.GetComponent<FtNoticeFont>();
             int fontSize = 35;
             float lifeTime = 0.75f;
 
-            damageFont.Init(FtNoticeFont.eNoticeFontType.Gold, Setting.HudRoot, selectPoint, noticeValue.ToString(), lifeTime, fontSize);
+            noticeFont.Init(FtNoticeFont.eNoticeFontType.Gold, Setting.HudRoot, selectPoint, noticeValue.ToString(), lifeTime, fontSize);
         }
 
         public void CreateNoticeKoreaFont(Vector3 selectPoint, string noticeValue, object unused = null)
         {
-            GameObject hpGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
-            FtNoticeFont damageFont = hpGo.GetComponent<FtNoticeFont>();
+            GameObject fontGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
+            FtNoticeFont noticeFont = fontGo.GetComponent<FtNoticeFont>();
             int fontSize = 20;
             float lifeTime = 1.5f;
 
-            damageFont.Init(FtNoticeFont.eNoticeFontType.Notice_Korea, Setting.HudRoot, selectPoint, noticeValue.ToString(), lifeTime, fontSize);
+            noticeFont.Init(FtNoticeFont.eNoticeFontType.Notice_Korea, Setting.HudRoot, selectPoint, noticeValue.ToString(), lifeTime, fontSize);
         }
 
         public void CreateTowerLevelFont(FtActor target, string noticeValue)
         {
-            GameObject hpGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
-            FtNoticeFont damageFont = hpGo.GetComponent<FtNoticeFont>();
+            GameObject fontGo = GameObject.Instantiate(Data.NoticeFont, Setting.HudRoot);
+            FtNoticeFont noticeFont = fontGo.GetComponent<FtNoticeFont>();
             int fontSize = 10;
 
             // The TowerLevel overload takes fontSize as the font size; the badge lives as long as its target.
-            damageFont.Init(FtNoticeFont.eNoticeFontType.TowerLevel, Setting.HudRoot, target, noticeValue.ToString(), fontSize);
+            noticeFont.Init(FtNoticeFont.eNoticeFontType.TowerLevel, Setting.HudRoot, target, noticeValue.ToString(), fontSize);
         }
     }
 }

@@ -13,14 +13,13 @@ namespace Zensator.DreamTower
 
         public override void OnEnable()
         {
-            // The icon is passed SoundON directly as its mute parameter, so a SoundON value of
-            // true shows MuteOn.
+            // The icon follows SoundON, so a SoundON value of true shows MuteOn.
             SetMuteIcon(FtRoot.Instance.Setting.SoundON);
         }
 
-        public void SetMuteIcon(bool mute)
+        public void SetMuteIcon(bool soundOn)
         {
-            if (mute)
+            if (soundOn)
             {
                 MuteIcon.sprite = MuteOn;
             }
@@ -58,10 +57,10 @@ namespace Zensator.DreamTower
         {
             // Flips SoundON, stores the new value, and passes that same value to MuteSound and
             // SetMuteIcon.
-            bool mute = FtRoot.Instance.Setting.SoundON ? false : true;
-            FtRoot.Instance.Setting.SoundON = mute;
-            JSoundManager.Instance.MuteSound(mute);
-            SetMuteIcon(mute);
+            bool soundOn = FtRoot.Instance.Setting.SoundON ? false : true;
+            FtRoot.Instance.Setting.SoundON = soundOn;
+            JSoundManager.Instance.MuteSound(soundOn);
+            SetMuteIcon(soundOn);
         }
         #endregion
     }

@@ -79,18 +79,13 @@ namespace Zensator.DreamTower
             {
                 for(int i = 0; i < 3; i++)
                 {
-                    var SetText = ComboEffect.gameObject.transform.GetChild(i);
-                    var main_text = SetText.GetChild(0);
+                    var outer_text = ComboEffect.gameObject.transform.GetChild(i);
+                    var main_text = outer_text.GetChild(0);
 
-                    KeyValuePair<Text, Text> temp = new KeyValuePair<Text, Text>();
-
-
-                    temp = new KeyValuePair<Text, Text>(
-                        SetText.gameObject.GetComponent<Text>(), 
+                    ComboTexts[i] = new KeyValuePair<Text, Text>(
+                        outer_text.gameObject.GetComponent<Text>(), 
                         main_text.gameObject.GetComponent<Text>()
                         );
-
-                    ComboTexts[i] = temp;
 
                 }
 
@@ -225,9 +220,7 @@ namespace Zensator.DreamTower
                 {
 
                     Icon.BgCanvasgroup.blocksRaycasts = true;
-                    var lst = SetQuestUI();
-
-                    StartCoroutine(OpenQuestButton(lst));
+                    StartCoroutine(OpenQuestButton(SetQuestUI()));
 
                 });
         }
@@ -340,7 +333,7 @@ namespace Zensator.DreamTower
                 return false;
             }
 
-            string prev_answer_data = origin_quest.Answer;
+            string correct_answer_data = origin_quest.Answer;
             // The answer is checked by comparing option text, not the index. Two options with the
             // same text as Answer would both count as correct.
             string current_answer_data = origin_quest.GetEx(index);
@@ -348,7 +341,7 @@ namespace Zensator.DreamTower
             var data_center = FtDataCenter.Instance;
 
 
-            if (prev_answer_data == current_answer_data)
+            if (correct_answer_data == current_answer_data)
             {
                 JSoundManager.Instance.PlayEffectSync("InGame_QuestCollect", 1.0f);
                 data_center.CurrentStage.Combo++;
@@ -578,15 +571,15 @@ namespace Zensator.DreamTower
                 ++delayIndex;
             }
 
-            bool check1 = true;
+            bool isClosing = true;
 
-            while (check1)
+            while (isClosing)
             {
                 var tempLst = lst.FindAll(d => d.Production.IsAnimationPlaying == false);
 
                 if (tempLst.Count == lst.Count)
                 {
-                    check1 = false;
+                    isClosing = false;
                     foreach (var item in tempLst)
                     {
                         item.gameObject.SetActive(false);
@@ -594,13 +587,12 @@ namespace Zensator.DreamTower
                 }
                 else
                 {
-                    check1 = true;
+                    isClosing = true;
                     yield return null;
                 }
             }
 
-            var newData = SetQuestUI();
-            StartCoroutine(OpenQuestButton(newData));
+            StartCoroutine(OpenQuestButton(SetQuestUI()));
             yield break;
 
         }

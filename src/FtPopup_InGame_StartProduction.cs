@@ -144,9 +144,9 @@ namespace Zensator.DreamTower
                         Icon.Background.DOPunchAnchorPos( new Vector2( 10f, 0f ), 0.5f).SetEase(Ease.InOutExpo);
                         Icon.Timer.gameObject.SetActive( true );
 
-                        var color1 = Icon.Timer.color;
-                        color1.a = 0f;
-                        Icon.Timer.color = color1;
+                        var timerColor = Icon.Timer.color;
+                        timerColor.a = 0f;
+                        Icon.Timer.color = timerColor;
                         Icon.Timer.DOFade( 1f, 0.5f).SetEase( Ease.OutQuart );
                         Icon.Text_Timer.gameObject.SetActive( true );
                         // Seconds left are the configured wave start time minus the elapsed wave
@@ -219,20 +219,20 @@ namespace Zensator.DreamTower
             while( Production.CheckSmallTimer )
             {
                 float maxTime = FtScene_InGame.Instance.StageWave.WSetting.NextWaveStartTime;
-                float remainTime = FtScene_InGame.Instance.StageWave.WTimer.NextWaveTimer;
+                float elapsedTime = FtScene_InGame.Instance.StageWave.WTimer.NextWaveTimer;
 
-                Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - remainTime) );
+                Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - elapsedTime) );
 
                 // The sound follows changes in the displayed remaining seconds.
-                if (prevTime != (int)(maxTime - remainTime))
+                if (prevTime != (int)(maxTime - elapsedTime))
                 {
                     JSoundManager.Instance.PlayEffectSync("InGame_Count");
-                    prevTime = (int)(maxTime - remainTime);
+                    prevTime = (int)(maxTime - elapsedTime);
                 }
 
                 // Three seconds into the wave timer, the timer shrinks to half scale over
                 // TimerMoveTime while the banner leaves to the right.
-                if( remainTime > 3f )
+                if( elapsedTime > 3f )
                 {
                     Production.CheckSmallTimer = false;
                     Production.CheckCommnet2 = true;
@@ -243,7 +243,7 @@ namespace Zensator.DreamTower
 
                     Icon.Background.DOAnchorPos( Production.EndPos_Background, Production.TimerMoveTime ).SetEase( Ease.InOutExpo );
 
-                    StartCoroutine( checkInnerAnimation_Comment2( (int)(maxTime - remainTime) ) );
+                    StartCoroutine( checkInnerAnimation_Comment2( (int)(maxTime - elapsedTime) ) );
 
                     yield break;
                 }
@@ -263,23 +263,23 @@ namespace Zensator.DreamTower
             while( Production.CheckCommnet2 )
             {
                 float maxTime = FtScene_InGame.Instance.StageWave.WSetting.NextWaveStartTime;
-                float remainTime = FtScene_InGame.Instance.StageWave.WTimer.NextWaveTimer;
+                float elapsedTime = FtScene_InGame.Instance.StageWave.WTimer.NextWaveTimer;
 
-                Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - remainTime) );
+                Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - elapsedTime) );
 
-                if (prevTime != (int)(maxTime - remainTime))
+                if (prevTime != (int)(maxTime - elapsedTime))
                 {
                     JSoundManager.Instance.PlayEffectSync("InGame_Count");
-                    prevTime = (int) (maxTime - remainTime);
+                    prevTime = (int) (maxTime - elapsedTime);
                 }
 
                 // With a start time of 30, this fires once the elapsed timer passes 20.
-                if( maxTime - remainTime < 10f )
+                if( maxTime - elapsedTime < 10f )
                 {
                     Production.CheckCommnet2 = false;
                     Production.CheckEndAnimation = true;
 
-                    Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - remainTime) );
+                    Icon.Text_Timer.text = string.Format( "{0}초", (int)(maxTime - elapsedTime) );
                     Icon.Text_Timer.color = Production.TimerTextWarnningColor;
 
                     RectTransform rt = Icon.Timer.gameObject.GetComponent<RectTransform>();
@@ -303,7 +303,7 @@ namespace Zensator.DreamTower
 
                         // The remaining seconds at the moment of switching become the length of
                         // the shake in the end phase.
-                        StartCoroutine( checkInnerAnimation_EndAnimation(maxTime - remainTime));
+                        StartCoroutine( checkInnerAnimation_EndAnimation(maxTime - elapsedTime));
                     } );
 
                     yield break;
@@ -332,24 +332,24 @@ namespace Zensator.DreamTower
             while( Production.CheckEndAnimation )
             {
                 float maxTime = FtScene_InGame.Instance.StageWave.WSetting.NextWaveStartTime;
-                float remainTime = FtScene_InGame.Instance.StageWave.WTimer.NextWaveTimer;
+                float elapsedTime = FtScene_InGame.Instance.StageWave.WTimer.NextWaveTimer;
 
                 Icon.Text_Timer.gameObject.SetActive( false );
                 Icon.FakeTimer.gameObject.SetActive( true );
-                Icon.FakeTimer.text = string.Format( "{0}초", (int)(maxTime - remainTime) );
+                Icon.FakeTimer.text = string.Format( "{0}초", (int)(maxTime - elapsedTime) );
 
                 
                 // No count sound is played for the last second, so it does not overlap the game
                 // start sound.
-                if (prevTime != (int)(maxTime - remainTime) && (int)(maxTime - remainTime) > 1)
+                if (prevTime != (int)(maxTime - elapsedTime) && (int)(maxTime - elapsedTime) > 1)
                 {
                     JSoundManager.Instance.PlayEffectSync("InGame_Count"); 
-                    prevTime = (int)(maxTime - remainTime);
+                    prevTime = (int)(maxTime - elapsedTime);
                 }
 
                 // This checks the elapsed timer, not the remaining time, so the closing sequence
                 // starts in the first second after the wave timer resets.
-                if ( remainTime < 1.0f )
+                if ( elapsedTime < 1.0f )
                 {
                     // The shake is killed and the rotation cleared so the timer is left upright
                     // when it fades out.

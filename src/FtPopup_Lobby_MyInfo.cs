@@ -47,7 +47,7 @@ namespace Zensator.DreamTower {
                             Text[] texts = go.GetComponentsInChildren<Text>();
                             // If no child Text is named "Text", FindIndex returns -1 and the
                             // indexing throws.
-                            int index = texts.FindIndex((Text type) => type.name == "Text");
+                            int index = texts.FindIndex((Text text) => text.name == "Text");
                             return texts[index];
                     }
                     public void All_Active() {
@@ -237,15 +237,15 @@ namespace Zensator.DreamTower {
             }
 
             /// <summary>
-            /// #####Done!! (임시)
+            /// (임시)
             /// </summary>
             #region (임시)
             public void StartSetUp_Temp() {
                 // Finds the background by its object name "PopupBackground"; renaming that object
                 // makes the index -1 and this method throws.
-                var getCom = this.gameObject.GetComponentsInChildren<RectTransform>();
-                var BgIndex = getCom.FindIndex((RectTransform type) => "PopupBackground" == type.gameObject.name);
-                var Bg = getCom[BgIndex];
+                var rectTransforms = this.gameObject.GetComponentsInChildren<RectTransform>();
+                var BgIndex = rectTransforms.FindIndex((RectTransform rect) => "PopupBackground" == rect.gameObject.name);
+                var Bg = rectTransforms[BgIndex];
                 var cGroup = Bg.gameObject.GetComponent<CanvasGroup>();
                 cGroup.blocksRaycasts = false;
                 // The popup starts at zero scale, and input is blocked until the bounce to full
@@ -260,9 +260,9 @@ namespace Zensator.DreamTower {
             /// Input is not blocked during the shrink. The object deactivates after 0.4 s.
             /// </summary>
             public void EndSetUp_Temp() {
-                var getCom = this.gameObject.GetComponentsInChildren<RectTransform>();
-                var BgIndex = getCom.FindIndex((RectTransform type) => "PopupBackground" == type.gameObject.name);
-                var Bg = getCom[BgIndex];
+                var rectTransforms = this.gameObject.GetComponentsInChildren<RectTransform>();
+                var BgIndex = rectTransforms.FindIndex((RectTransform rect) => "PopupBackground" == rect.gameObject.name);
+                var Bg = rectTransforms[BgIndex];
                 Bg.transform.localScale = Vector3.one;
                 Bg.transform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.OutCirc).OnComplete(() => {
                     this.gameObject.SetActive(false);

@@ -205,9 +205,9 @@ namespace Zensator.DreamTower {
             fadeInOutPannel.DOFade(1f, 1.3f)
                 .SetEase(Ease.OutCubic)
                 .OnComplete(() => {
-                    FtWindowManager inGame = JSingleton<FtWindowManager>.Instance;
-                    inGame.GameResult.Result = false;
-                    inGame.OpenUI(eWindowType.GameResult);
+                    FtWindowManager windowM = JSingleton<FtWindowManager>.Instance;
+                    windowM.GameResult.Result = false;
+                    windowM.OpenUI(eWindowType.GameResult);
                     fadeInOutPannel.DOFade(0, 1.3f)
                         .SetEase(Ease.OutCubic)
                         .OnComplete(() => {
@@ -245,9 +245,9 @@ namespace Zensator.DreamTower {
             fadeInoutPannel.DOKill();
             fadeInoutPannel.DOFade(1f, 1f).SetEase(Ease.OutCubic)
                 .onComplete += () => {
-                FtWindowManager inGame = JSingleton<FtWindowManager>.Instance;
-                inGame.GameResult.Result = true;
-                inGame.OpenUI(eWindowType.GameResult);
+                FtWindowManager windowM = JSingleton<FtWindowManager>.Instance;
+                windowM.GameResult.Result = true;
+                windowM.OpenUI(eWindowType.GameResult);
                     
                 fadeInoutPannel.DOFade(0, 1f).SetEase(Ease.OutCubic)
                     .onComplete += () => {

@@ -45,23 +45,22 @@ namespace Zensator.DreamTower
 
 		public FtActor SearchNearestActor(Vector3 center, float range, eActorType actorType)
         {
-			var list =_actors.Where(a => a.IsLive && a.ActorType == actorType && a.InRange(center, range));
 			// MinBy returns the live actor of this type that is closest to the center, within
 			// range.
-			return list.MinBy(a => a.Distance(center));
+			return _actors.Where(a => a.IsLive && a.ActorType == actorType && a.InRange(center, range)).MinBy(a => a.Distance(center));
 		}
 
 		public FtActor SearchActor(Vector3 center, float range, eActorType actorType, bool random = false)
 		{
 			if(random)
             {
-				List<FtActor> temp = SearchActors(center, range, actorType).ToList();
-				if (0 == temp.Count)
+				List<FtActor> candidates = SearchActors(center, range, actorType).ToList();
+				if (0 == candidates.Count)
 					return null;
 
 				// The upper bound is exclusive, so with 3 candidates the index is 0, 1 or 2.
-				int index = Random.Range(0, temp.Count);
-				return temp[index];
+				int index = Random.Range(0, candidates.Count);
+				return candidates[index];
             }
 
 			// Without random, the first match in list order is returned, which is not necessarily
@@ -71,9 +70,9 @@ namespace Zensator.DreamTower
 
 		public IEnumerable<FtActor> SearchActors(Vector3 center, float range, eActorType actorType, Vector3 dir, float angle)
 		{
-			float angleScale = angle * 0.5f;
+			float halfAngle = angle * 0.5f;
 
-			return SearchActors(center, range, actorType).Where(a => Vector3.Angle(dir, a.Position - center) < angleScale);
+			return SearchActors(center, range, actorType).Where(a => Vector3.Angle(dir, a.Position - center) < halfAngle);
 		}
 
 		public void AddActor(FtActor actor)
@@ -99,7 +98,7 @@ namespace Zensator.DreamTower
 			}
 		}
 
-		public int AttackerCount { get { return Attackers.OfType<FtAttacker>().Count(); } }
+		public int AttackerCount { get { return Attackers.Count(); } }
 
 		/// <summary>
 		/// Pass destroy=false to detach an actor from tracking while keeping its object alive.
@@ -145,16 +144,16 @@ namespace Zensator.DreamTower
 				// below.
 				if (0 >= (targetActor as FtAttacker).Hp)
 				{
-					FtAttacker temp = (FtAttacker)targetActor;
-					FtHudManager.Instance.CreateScoreFont(hitter, $"{temp.DataInfo_Attacker.RewardScore}");
+					FtAttacker attacker = (FtAttacker)targetActor;
+					FtHudManager.Instance.CreateScoreFont(hitter, $"{attacker.DataInfo_Attacker.RewardScore}");
 				}
 			}
 			else if (null != targetActor && eActorType.Destination == targetActor.ActorType)
 			{
-				FtDestination temp = (FtDestination)targetActor;
+				FtDestination destination = (FtDestination)targetActor;
 				// Heart count is truncated to an int: 5 hearts minus 1.5 damage gives 3.
-				temp.HeartCount = (int)(temp.HeartCount - damage);
-				FtDynamicTextManager.Instance.GetDynamicText(eDynamicText.InGameHeart).SetDynamicValue(temp.HeartCount);
+				destination.HeartCount = (int)(destination.HeartCount - damage);
+				FtDynamicTextManager.Instance.GetDynamicText(eDynamicText.InGameHeart).SetDynamicValue(destination.HeartCount);
 				JSingleton<FtWindowManager>.Instance.InGame.Popup.TopUI.SetGlowNotice(FtPopup_InGame_TopBar.eGlowType.Heart);
 			}
 

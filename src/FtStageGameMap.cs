@@ -134,23 +134,23 @@ namespace Zensator.DreamTower
             if (null == raycastHits || raycastHits.Length == 0)
                 return null;
 
-            FtConstructPoint temp = null;
+            FtConstructPoint point = null;
             for (int i = 0; i < raycastHits.Length; ++i)
             {
                 RaycastHit hit = raycastHits[i];                
                 // The search covers children first, then parents, so a collider anywhere in a
                 // point's hierarchy selects it.
-                temp = hit.transform.GetComponentInChildren<FtConstructPoint>();
-                if(temp == null)
+                point = hit.transform.GetComponentInChildren<FtConstructPoint>();
+                if(point == null)
                 {
-                    temp = hit.transform.GetComponentInParent<FtConstructPoint>();
+                    point = hit.transform.GetComponentInParent<FtConstructPoint>();
                 }
 
                 // Occupied points are skipped, which lets the ray pass on to an empty point behind
                 // them.
-                if (null != temp && temp.MyDefender == null)
+                if (null != point && point.MyDefender == null)
                 {
-                    ret = temp;
+                    ret = point;
                     break;
                 }
             }

@@ -81,12 +81,12 @@ namespace Zensator.DreamTower
             // This ratio goes past 1 on the last frame, and the final assignment below snaps the
             // size to its exact end value. A ChangeTime of 0 gives Infinity, and that frame lands
             // on the end value straight away.
-            float remainNormalized = Timer / ChangeTime;
+            float progress = Timer / ChangeTime;
 
-            Vector2 UpValue = JUtil.GetEaseCurveValue(eEaseCurveType.EaseOutCubic, remainNormalized, 1f, 0f) * DeltaSize;
+            Vector2 UpValue = JUtil.GetEaseCurveValue(eEaseCurveType.EaseOutCubic, progress, 1f, 0f) * DeltaSize;
             RtHover.sizeDelta = OriSize + UpValue;
 
-            if (remainNormalized >= 1f)
+            if (progress >= 1f)
             {
                 updateBig = false;
                 Timer = 0f;
@@ -102,14 +102,14 @@ namespace Zensator.DreamTower
             }
 
             Timer += Time.deltaTime;
-            float remainNormalized = Timer / ChangeTime;
+            float progress = Timer / ChangeTime;
 
-            Vector2 UpValue = JUtil.GetEaseCurveValue(eEaseCurveType.EaseOutCubic, remainNormalized, 1f, 0f) * DeltaSize;
+            Vector2 UpValue = JUtil.GetEaseCurveValue(eEaseCurveType.EaseOutCubic, progress, 1f, 0f) * DeltaSize;
             // This mirrors the grow step. With DeltaSize set to (10,10), the size drops from
             // OriSize+(10,10) back to OriSize.
             RtHover.sizeDelta = OriSize + DeltaSize - UpValue;
 
-            if (remainNormalized >= 1f)
+            if (progress >= 1f)
             {
                 updateSmall = false;
                 Timer = 0f;

@@ -58,7 +58,7 @@ namespace Zensator.DreamTower
         public FtWindow_InGameResult GameResult { get { return WindowsUI.GameResult; } }
         public FtWindow_ConstructMenu ConstructMenu { get { return WindowsUI.ConstructMenu; } }
         public FtWindow_UpgradeMenu UpgradeMenu { get { return WindowsUI.UpgradeMenu; } }
-        public FtWindow_QuestNote QuestConfirm { get { return WindowsUI.QuestNote; } }
+        public FtWindow_QuestNote QuestNote { get { return WindowsUI.QuestNote; } }
         public FtWindow_Rank Rank { get { return WindowsUI.Rank; } }
 
         public Image FadeInOutPannel { get { return Production.FadeInOutPannel; } }

@@ -134,13 +134,13 @@ namespace Zensator.DreamTower
 
             // The true argument includes inactive children, so texts under the hidden title root
             // are registered too.
-            FtDynamicText[] array = base.gameObject.GetComponentsInChildren<FtDynamicText>(true);
+            FtDynamicText[] texts = base.gameObject.GetComponentsInChildren<FtDynamicText>(true);
 
-            foreach (FtDynamicText data in array)
+            foreach (FtDynamicText text in texts)
             {
-                FtDynamicTextManager.Instance.RegisterText(data);
+                FtDynamicTextManager.Instance.RegisterText(text);
                 // Every dynamic text restarts from 0 each time the window is enabled.
-                data.FirstReset(0);
+                text.FirstReset(0);
             }
         }
         //==========================================================

@@ -65,11 +65,11 @@ namespace Zensator.DreamTower
             if (stageIdx == -1)
                 return;
 
-            FtWindow_Lobby l = JSingleton<FtWindowManager>.Instance.Lobby;
-            l.MainPage.OnClick_PageOpenMainStageSelect();
+            FtWindow_Lobby lobby = JSingleton<FtWindowManager>.Instance.Lobby;
+            lobby.MainPage.OnClick_PageOpenMainStageSelect();
             // The passed stage index is one-based, so 1 is subtracted. It is reset to -1
             // afterwards so the jump happens only once.
-            l.StageSelectPage.OnClick_PageOpenSubStageSelect(stageIdx-1);
+            lobby.StageSelectPage.OnClick_PageOpenSubStageSelect(stageIdx-1);
             FtRoot.Instance.WebData.StageIndex = -1;
         }
 

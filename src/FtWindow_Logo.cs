@@ -149,15 +149,14 @@ namespace Zensator.DreamTower {
         #endregion
 
         /// <summary>
-        /// #####Done!!
         /// 로비씬으로 가기
         /// </summary>
         public void EnterLobby() {
             // The shared fade panel is made to block raycasts so no clicks get through during the
             // 1.5 s fade to opaque. The scene change happens only after the fade completes.
-            var maincanvas = FtWindowManager.Instance.FadeInOutPannel;
-            maincanvas.raycastTarget = true;
-            maincanvas.DOFade(1f, 1.5f).SetEase(Ease.OutCubic).OnComplete(() => {
+            var fadePannel = FtWindowManager.Instance.FadeInOutPannel;
+            fadePannel.raycastTarget = true;
+            fadePannel.DOFade(1f, 1.5f).SetEase(Ease.OutCubic).OnComplete(() => {
                 FtRoot.Instance.ChangeScene(eSceneType.Lobby);
                 FtLogger.ColorWrite(eLoggerColor.GREEN_Notice, "로비 씬 진입");
             });

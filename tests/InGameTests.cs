@@ -393,7 +393,7 @@ namespace DreamTower.Tests
             {
                 var q = Stage.WrongQuestLst[i];
                 Assert.Equal((i + 1 + "/3", q.Description, q.Explanation), (Game.Text("Tx_QuestNumber"), Game.Text("Tx_Quest"), Game.Text("Tx_Soulution")));
-                var items = Windows.QuestConfirm.GetComponentsInChildren<FtItem_QuestNoteAnswer>();
+                var items = Windows.QuestNote.GetComponentsInChildren<FtItem_QuestNoteAnswer>();
                 Assert.True(items.Single(it => it.AnswerValue == q.Answer).CollectMark.activeSelf);
                 Assert.True(items.Single(it => it.AnswerValue == chosen[i]).WrongMark.activeSelf);
             }
