@@ -41,8 +41,7 @@ namespace Zensator.DreamTower
 
         public static FtDestination MakeDestination(string resName)
         {
-            FtDestination ret = FtPrefabManager.Instance.NewDestination(resName);
-            return ret;
+            return FtPrefabManager.Instance.NewDestination(resName);
         }
 
         public static FtAttacker_BossSummon MakeSummonAttacker(FtDataInfo_StageAttacker di_attacker, int currentPointIndex)

@@ -396,8 +396,7 @@ namespace Zensator.DreamTower
             // 1 or more).
             if (animationClip.name.Contains("ActionStart") || animationClip.name.Contains("ActionStart"))
             {
-                var ctl = _animator.GetCurrentAnimatorStateInfo(0);
-                if (ctl.normalizedTime >= 1f)
+                if (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
                 {
                     AttackerState.ActorState = eAttackerState.Move;
                     _animator.SetTrigger("ActionStart");
@@ -408,11 +407,9 @@ namespace Zensator.DreamTower
 
         public bool CheckDeadMotion()
         {
-            var animationClip = _animator.GetCurrentAnimatorClipInfo(0)[0].clip;
-            if (animationClip.name.Contains("Die"))
+            if (_animator.GetCurrentAnimatorClipInfo(0)[0].clip.name.Contains("Die"))
             {
-                var ctl = _animator.GetCurrentAnimatorStateInfo(0);
-                if (ctl.normalizedTime >= 1f)
+                if (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
                 {
                     return true;
                 }
@@ -436,8 +433,7 @@ namespace Zensator.DreamTower
             var animationClip = _animator.GetCurrentAnimatorClipInfo(0)[0].clip;
             if (animationClip.name.Contains("attack") || animationClip.name.Contains("Attack"))
             {
-                var ctl = _animator.GetCurrentAnimatorStateInfo(0);
-                if (ctl.normalizedTime >= 1f)
+                if (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
                 {
                     // 적이 성을 넘보고 있다...
                     _hp = 0f;
@@ -478,9 +474,7 @@ namespace Zensator.DreamTower
         /// </summary>
         public void FindSkillTargetDefender()
         {
-            var allDefenderDatas = InGame.StageActor.Defenders;
-
-            var lstDefenders = allDefenderDatas.ToList();
+            var lstDefenders = InGame.StageActor.Defenders.ToList();
             lstDefenders.ForEach(d =>
             {
                 if (AttackData.TargetDefender == null)

@@ -144,8 +144,7 @@ namespace Zensator.DreamTower
             GameObject _effect = FtPrefabManager.Instance.NewEffect(_name, worldPos, Quaternion.identity, InGame.EffectRoot);
             _effect.SetActive(true);
 
-            var _ps = _effect.GetComponentInChildren<ParticleSystem>();
-            _ps?.Play(true);
+            _effect.GetComponentInChildren<ParticleSystem>()?.Play(true);
         }
 
         protected virtual void EmittedHitEffect(Vector3 worldPos)
@@ -157,8 +156,7 @@ namespace Zensator.DreamTower
             GameObject _effect = FtPrefabManager.Instance.NewEffect(_name, worldPos, Quaternion.identity, InGame.EffectRoot);
             _effect.SetActive(true);
 
-            var _ps = _effect.GetComponentInChildren<ParticleSystem>();
-            _ps?.Play(true);
+            _effect.GetComponentInChildren<ParticleSystem>()?.Play(true);
         }
 
         protected virtual void EmittedSecondProjectile(FtActor target)

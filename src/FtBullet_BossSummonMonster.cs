@@ -73,8 +73,7 @@ namespace Zensator.DreamTower
                     if (_point == path.StartPoint || _point == path.MoveEndPoint || _point == path.DestinationPoint)
                         continue;
 
-                    var point = new KeyValuePair<int, KeyValuePair<int, int>>(count, new KeyValuePair<int, int>(pathIndex, pointIndex));
-                    allPoints.Add(point);
+                    allPoints.Add(new KeyValuePair<int, KeyValuePair<int, int>>(count, new KeyValuePair<int, int>(pathIndex, pointIndex)));
                     count++;
                 }
             }

@@ -59,8 +59,7 @@ namespace Zensator.DreamTower
             Icon.sprite = defenderIcon;
             PressIcon.sprite = defenderIcon;
 
-            Sprite defenderIcon2 = FtPrefabManager.Instance.NewSprite(DataInfo_Defender.CharacterIcon2);
-            HoverImage.sprite = defenderIcon2;
+            HoverImage.sprite = FtPrefabManager.Instance.NewSprite(DataInfo_Defender.CharacterIcon2);
 
             // Takes the first Text child, which may not be Text_Cost.
             Text text = GetComponentInChildren<Text>();

@@ -98,8 +98,7 @@ namespace Zensator.DreamTower
             FtLogger.ColorWrite(eLoggerColor.GREEN_Notice, "Defender 뼈 셋팅.");
 
             // Takes the first child named "RootBone_HUD". Inactive children are not searched.
-            var array = this.GetComponentsInChildren<Transform>();
-            foreach (var tr in array)
+            foreach (var tr in this.GetComponentsInChildren<Transform>())
             {
                 if (null != CustomBones.Bone_HUD)
                 {

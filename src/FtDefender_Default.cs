@@ -18,8 +18,7 @@ namespace Zensator.DreamTower
                 return null;
             }
 
-            var effectName = AttackData.ProjecTileName;
-            var newEffect = FtPrefabManager.Instance.NewEffect<FtBulletBase>(effectName);
+            var newEffect = FtPrefabManager.Instance.NewEffect<FtBulletBase>(AttackData.ProjecTileName);
 
             var Bullet_SpawnPoint = GetObjectCenterPosition();
             newEffect.Initialize(this, DefenderState.AttackTarget, Vector3.zero, Bullet_SpawnPoint, InGame.EffectRoot, null);

@@ -117,8 +117,7 @@ namespace Zensator.DreamTower
 				}
 			}
 
-			string resultString = string.Format("{0}", (int)DValue.CurScore);
-			TargetText.text = resultString;
+			TargetText.text = string.Format("{0}", (int)DValue.CurScore);
 		}
 		private void updateColor()
 		{

@@ -39,8 +39,7 @@ namespace Zensator.DreamTower
             // Overrides the height-based size just set, so the displayed size always comes from
             // FrameFontSize.
             style.fontSize = FrameFontSize;
-            var col = new Color(FrameFontColor.r, FrameFontColor.g, FrameFontColor.b, 1.0f);
-            style.normal.textColor = col;
+            style.normal.textColor = new Color(FrameFontColor.r, FrameFontColor.g, FrameFontColor.b, 1.0f);
             // Before the first Update deltaTime is 0, so 1/0 gives infinity; the clamp below keeps
             // the shown value within 0..60.
             var fps = (int)(1.0f / deltaTime);
@@ -53,8 +52,7 @@ namespace Zensator.DreamTower
                 fps = 60;
             }
 
-            string text = string.Format(" [ {0} fps ] ", fps);
-            GUI.Label(rect, text, style);
+            GUI.Label(rect, string.Format(" [ {0} fps ] ", fps), style);
         }
     }
 }

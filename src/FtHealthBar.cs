@@ -136,8 +136,7 @@ namespace Zensator.DreamTower
             RectTransform barSmooth = Setting.Bar_Smooth.GetComponent<RectTransform>();
 
             float smoothDeltaVal = Data.SmoothDelta * JUtil.GetEaseCurveValue(eEaseCurveType.EaseInOutCubic, SmoothTimerNor, 1f, 0f);
-            Vector2 sizeDelta = Data.SmoothStartSize - new Vector2(smoothDeltaVal, 0f);
-            barSmooth.sizeDelta = sizeDelta;
+            barSmooth.sizeDelta = Data.SmoothStartSize - new Vector2(smoothDeltaVal, 0f);
         }
         
     }

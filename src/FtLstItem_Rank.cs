@@ -20,9 +20,7 @@ namespace Zensator.DreamTower
             Info.gameObject.SetActive(true);
             Score.gameObject.SetActive(true);
 
-            string userInfo = grade + "학년" + myClass + "반" + number + "번" + name;
-
-            Info.text = userInfo;
+            Info.text = grade + "학년" + myClass + "반" + number + "번" + name;
             Score.text = score;
 
             // Everything is reset first because list items may be reused. Ranks 1 to 3 show a

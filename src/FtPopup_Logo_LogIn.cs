@@ -210,8 +210,7 @@ namespace Zensator.DreamTower
             {
                 // The notice is activated before StartSetUp so its tween runs on an active object.
                 Logo.NoticePage.gameObject.SetActive(true);
-                string NoticeText = "아이디와 비밀번호를 확인하세요.";
-                Logo.NoticePage.StartSetUp(NoticeText);
+                Logo.NoticePage.StartSetUp("아이디와 비밀번호를 확인하세요.");
 
                 return;
             }

@@ -207,8 +207,7 @@ namespace Zensator.DreamTower
             reObj.SetActive(true);
             // Without the includeInactive flag, points on inactive children are left out of the
             // list.
-            var pointComponent = reObj.GetComponentsInChildren<FtConstructPoint>();
-            return pointComponent.ToList();
+            return reObj.GetComponentsInChildren<FtConstructPoint>().ToList();
         }
         public Sprite NewSprite(string strKey)
         {

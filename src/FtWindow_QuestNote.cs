@@ -74,8 +74,7 @@ namespace Zensator.DreamTower
             Data.QuestLst = FtDataCenter.Instance.CurrentStage.WrongQuestLst;
             Data.CurrentQuestIndex = 0;
 
-            FtDataInfo_QuestTable information = Data.QuestLst[Data.CurrentQuestIndex];
-            this.initUI(information);
+            this.initUI(Data.QuestLst[Data.CurrentQuestIndex]);
         }
         //==========================================================
         public void initUI(FtDataInfo_QuestTable data)
@@ -135,8 +134,7 @@ namespace Zensator.DreamTower
             // The label is written here and written again in initUI.
             Mapping.Tx_QuestNumber.text = string.Format("{0}/{1}", Data.CurrentQuestIndex + 1, Data.QuestLst.Count);
 
-            FtDataInfo_QuestTable information = Data.QuestLst[Data.CurrentQuestIndex];
-            this.initUI(information);
+            this.initUI(Data.QuestLst[Data.CurrentQuestIndex]);
         }
         //==========================================================
         public void OnClick_NextQuest()
@@ -149,8 +147,7 @@ namespace Zensator.DreamTower
 
             Mapping.Tx_QuestNumber.text = string.Format("{0}/{1}", Data.CurrentQuestIndex + 1, Data.QuestLst.Count);
 
-            FtDataInfo_QuestTable information = Data.QuestLst[Data.CurrentQuestIndex];
-            this.initUI(information);
+            this.initUI(Data.QuestLst[Data.CurrentQuestIndex]);
         }
     }
 }
