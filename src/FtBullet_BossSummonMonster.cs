@@ -134,16 +134,16 @@ namespace Zensator.DreamTower
             if(SummonMonsterCount == SummonPoints.Count)
             {
                 SummonMonsterCount = SummonMonsterMaxCount;
-                StageWave.WState.WaveAttackerDeathCount += SummonPoints.Count;        // ① 스테이지 누적 처치 수 갱신
-                StageWave.WState.TotalAttackerDeathCount += SummonPoints.Count;        // ① 스테이지 누적 처치 수 갱신
+                StageWave.WState.WaveAttackerDeathCount += SummonPoints.Count;        // 스테이지 누적 처치 수 갱신
+                StageWave.WState.TotalAttackerDeathCount += SummonPoints.Count;        // 스테이지 누적 처치 수 갱신
                 FtDynamicTextManager.Instance.GetDynamicText(eDynamicText.InGameMaxKillMonster).SetDynamicValue(StageWave.WState.WaveAttackerDeathCount, true);
             }
             else
             {
                 if (SummonMonsterCount == SummonMonsterMaxCount)
                 {
-                    StageWave.WState.WaveAttackerDeathCount += SummonMonsterMaxCount;        // ① 스테이지 누적 처치 수 갱신
-                    StageWave.WState.TotalAttackerDeathCount += SummonMonsterMaxCount;        // ① 스테이지 누적 처치 수 갱신
+                    StageWave.WState.WaveAttackerDeathCount += SummonMonsterMaxCount;        // 스테이지 누적 처치 수 갱신
+                    StageWave.WState.TotalAttackerDeathCount += SummonMonsterMaxCount;        // 스테이지 누적 처치 수 갱신
                     FtDynamicTextManager.Instance.GetDynamicText(eDynamicText.InGameMaxKillMonster).SetDynamicValue(StageWave.WState.WaveAttackerDeathCount, true);
                 }
             }

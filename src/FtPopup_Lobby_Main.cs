@@ -74,7 +74,7 @@ namespace Zensator.DreamTower {
             update_Closing();
         }
 
-        // #####Done!! 팝업 오픈 시작
+        // 팝업 오픈 시작
         public void StartSetUp() {
             // Expects a CanvasGroup on Background; input is blocked until the open tween finishes.
             canvasGroup = this.Background.GetComponent<CanvasGroup>();
@@ -93,7 +93,7 @@ namespace Zensator.DreamTower {
             });
         }
 
-        // #####Done!! 팝업 종료
+        // 팝업 종료
         public void EndSetUp() {
             // Stops an open still running and resets to full size, so the close always shrinks
             // from the open state.
@@ -132,7 +132,6 @@ namespace Zensator.DreamTower {
                 }
             }
             /// <summary>
-            /// #####Done!!
             /// 스테이지 창 열기
             /// </summary>
             public void OnClick_PageOpenMainStageSelect() {
@@ -145,7 +144,6 @@ namespace Zensator.DreamTower {
             }
 
             /// <summary>
-            /// #####Done!!
             /// 내정보 창 열기
             /// </summary>
             public void OnClick_PageOpenMyInfo() {
@@ -165,7 +163,6 @@ namespace Zensator.DreamTower {
             #region 메인 창 열기 관련
 
             /// <summary>
-            /// #####Done!!
             /// 로고 창으로 돌아가기
             /// </summary>
             public void OnClick_BackLogo() {

@@ -128,7 +128,7 @@ namespace Zensator.DreamTower {
         private void Update() {
         }
 
-        // #####Done!! 팝업 오픈 시작
+        // 팝업 오픈 시작
         public void StartSetUp() {
             // Same open sequence as the other lobby popups. Every row is hidden at the start and
             // all are shown together when the tween completes.
@@ -146,7 +146,7 @@ namespace Zensator.DreamTower {
             });
         }
 
-        // #####Done!! 팝업 종료
+        // 팝업 종료
         public void EndSetUp() {
             canvasGroup = this.Background.GetComponent<CanvasGroup>();
             canvasGroup.blocksRaycasts = false;

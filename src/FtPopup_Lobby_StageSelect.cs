@@ -81,7 +81,7 @@ namespace Zensator.DreamTower {
             update_Closing();
         }
 
-        // #####Done!! 팝업 오픈 시작
+        // 팝업 오픈 시작
         public void StartSetUp() {
             canvasGroup = this.Background.GetComponent<CanvasGroup>();
             canvasGroup.blocksRaycasts = false;
@@ -97,7 +97,7 @@ namespace Zensator.DreamTower {
             });
         }
 
-        // #####Done!! 팝업 종료
+        // 팝업 종료
         public void EndSetUp() {
             canvasGroup = this.Background.GetComponent<CanvasGroup>();
             canvasGroup.blocksRaycasts = false;
@@ -132,7 +132,6 @@ namespace Zensator.DreamTower {
             }
 
             /// <summary>
-            /// #####Done!!
             /// 서브 스테이지 창 열기
             /// </summary>
             public void OnClick_PageOpenSubStageSelect(int index) {
@@ -149,7 +148,6 @@ namespace Zensator.DreamTower {
             }
 
             /// <summary>
-            /// #####Done!!
             /// 스테이지 창 닫기
             /// </summary>
             public void OnClick_PageCloseMainStageSelect() {

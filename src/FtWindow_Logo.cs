@@ -164,7 +164,6 @@ namespace Zensator.DreamTower {
 
         #region 블러
         /// <summary>
-        /// #####Done!!
         /// 블러
         /// </summary>
         private void UpdateFirstBlur() {
@@ -237,7 +236,6 @@ namespace Zensator.DreamTower {
 
         #region 팝업창 이벤트
         /// <summary>
-        /// #####Done!!
         /// 로그인 팝업창 열기
         /// </summary>
         public void OnClick_MainPage_LogInPageOpen() {
@@ -249,7 +247,6 @@ namespace Zensator.DreamTower {
         }
 
         /// <summary>
-        /// #####Done!!
         /// 게임 종료
         /// </summary>
         public void OnClick_MainPage_ExitGame() {
