@@ -16,10 +16,7 @@ namespace Zensator.DreamTower
             base.Initialize(owner, target, targetPoint, startPos, parent, skillData);
 
             // The collider is needed for the arrival radius in the base class.
-            if (true)
-            {
-                Data.MySphereCollier = this.gameObject.GetComponent<UnityEngine.SphereCollider>();
-            }
+            Data.MySphereCollier = this.gameObject.GetComponent<UnityEngine.SphereCollider>();
         }
         #endregion
     }

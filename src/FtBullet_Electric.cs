@@ -19,10 +19,7 @@ namespace Zensator.DreamTower
         {
             base.Initialize(owner, target, targetPoint, startPos, parent, skillData);
 
-            if (true)
-            {
-                Data.MySphereCollier = this.gameObject.GetComponent<SphereCollider>();
-            }
+            Data.MySphereCollier = this.gameObject.GetComponent<SphereCollider>();
         }
 
         /// <summary>
