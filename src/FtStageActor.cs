@@ -47,7 +47,7 @@ namespace Zensator.DreamTower
         {
 			// MinBy returns the live actor of this type that is closest to the center, within
 			// range.
-			return _actors.Where(a => a.IsLive && a.ActorType == actorType && a.InRange(center, range)).MinBy(a => a.Distance(center));
+			return SearchActors(center, range, actorType).MinBy(a => a.Distance(center));
 		}
 
 		public FtActor SearchActor(Vector3 center, float range, eActorType actorType, bool random = false)
